@@ -1938,7 +1938,7 @@ namespace WelsaRel
                 string strRet = "";
                 // A non-empty strRet is treated as a newer release, whatever the boolean result
                 // is.
-                bool bUpdateAvailable = iUpdater.CheckForUpdateAvailable(out strRet, strProduct.strCurrentVersion, strProductName, "");
+                bool bUpdateAvailable = iUpdater.CheckForUpdateAvailable(ref strRet, strProduct.strCurrentVersion, strProductName, "");
                 if (strRet != "")
                 {
                     string message = String.Format("Your version is no longer supported. Please upgrade to {0} release.\r\n\r\nDo you want to update now?", strRet);

@@ -662,9 +662,9 @@ namespace Taltebex.CheckForUpdate
 			_process.PauseTime = 1000;
 			_process.Attempts = 10;
 			_process.MD5Calculation = true;
-			engine.IntegrityMethod = DorneRio.IntegrityMethodEnum.imNone;				
+			engine.IntegrityMethod = DorneRio.IntegrityMethodEnum.MD5None;				
 			engine.DownloadMethod = DorneRio.DownloadMethodEnum.dmServer;
-			engine.UploadMethod = DorneRio.UploadMethodEnum.umNone;
+			engine.UploadMethod = DorneRio.UploadMethodEnum.PutHTTPUpload;
 			engine.LogFileLocation = Path.GetTempPath();					
 		}
 
