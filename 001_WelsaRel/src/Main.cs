@@ -481,7 +481,7 @@ namespace WelsaRel
             if (PdfForm == null) return false;
 
             // Without a dialog, the document is saved back to the file it was opened from.
-            string strSavePath = PdfForm.FileName;
+            string strSavePath = PdfForm.strPDFPath;
 
             LogSys.LogInfo(LogPrefix + "SavePDF(" + bAsk.ToString() + ") start");
 

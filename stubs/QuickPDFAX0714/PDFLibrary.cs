@@ -363,13 +363,19 @@ namespace QuickPDFAX0714
             }
         }
 
+        /// <summary>
+        /// A PDFsharp document can be written only once, so work goes on in the document read back from
+        /// what was written.
+        /// </summary>
         private byte[] Save()
         {
             CloseGraphics();
             using (MemoryStream ms = new MemoryStream())
             {
                 document.Save(ms, false);
-                return ms.ToArray();
+                byte[] bytes = ms.ToArray();
+                document = PdfReader.Open(new MemoryStream(bytes), PdfDocumentOpenMode.Modify);
+                return bytes;
             }
         }
 

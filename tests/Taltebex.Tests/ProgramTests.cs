@@ -1,0 +1,311 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using WelsaRel;
+using Xunit;
+
+namespace Taltebex.Tests
+{
+    public class ProgramTests : IDisposable
+    {
+        private readonly List<Main> windows = new List<Main>();
+
+        public void Dispose()
+        {
+            using (Ui.Answer(DialogResult.No))
+            {
+                foreach (Main m in windows)
+                {
+                    if (!m.IsDisposed)
+                        m.Close();
+                }
+                Application.DoEvents();
+            }
+        }
+
+        private Main Start()
+        {
+            Main main = new Main();
+            windows.Add(main);
+            main.Show();
+            Ui.WaitFor(() => main.Visible);
+            return main;
+        }
+
+        private static PDFDocument Doc(Main main)
+        {
+            return (PDFDocument)typeof(Main).GetProperty("PdfForm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+        }
+
+        private static T Item<T>(Main main, string name)
+        {
+            return Priv.Get<T>(main, name);
+        }
+
+        /// <summary>Opens a file the way File > Open does once the dialog answered, and waits for detection.</summary>
+        private static PDFDocument Open(Main main, string path)
+        {
+            using (Ui.Answer(DialogResult.OK))
+            {
+                Priv.Call(main, "LoadFile", path);
+                Ui.WaitFor(() => main.Enabled && !main.progress.Visible);
+            }
+            return Doc(main);
+        }
+
+        private static int Count<T>(PDFDocument doc)
+        {
+            return doc.ca.listControls.OfType<T>().Count();
+        }
+
+        [Fact]
+        public void OpenWithAutoDetect_ListsPagesAndFindsTheTextBoxesAndTheCheckBox()
+        {
+            Main main = Start();
+            PDFDocument doc = Open(main, Files.FormPdf(2));
+
+            Assert.Equal(2, main.lbPages.Items.Count);
+            Assert.NotNull(doc.pbPDFImage.Image);
+            Assert.Equal(4, Count<PDFTextBox>(doc));
+            Assert.Equal(2, Count<PDFCheckBox>(doc));
+            Assert.Contains(Ui.Seen, s => s.Contains("Auto-detection complete!"));
+        }
+
+        /// <summary>Opens without detection on load, as with Options > Auto Detect On Load unchecked.</summary>
+        private PDFDocument OpenPlain(Main main, string path)
+        {
+            Item<ToolStripMenuItem>(main, "autoDetectOnLoadToolStripMenuItem").PerformClick();
+            return Open(main, path);
+        }
+
+        private PDFDocument OpenDetected(Main main, int pages = 1)
+        {
+            PDFDocument doc = OpenPlain(main, Files.FormPdf(pages));
+            using (Ui.Answer(DialogResult.OK))
+                Item<ToolStripButton>(main, "toolStripButtonAutoDetectAllFields").PerformClick();
+            return doc;
+        }
+
+        private static T First<T>(PDFDocument doc) where T : Control
+        {
+            return doc.ca.listControls.OfType<T>().OrderBy(c => c.Top).First();
+        }
+
+        [Fact]
+        public void ToolbarDetection_FindsTheCurrentPagesFields_AndAddBoxAddsATextBox()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenDetected(main, 2);
+            Assert.Equal(2, Count<PDFTextBox>(doc));
+            Assert.Equal(1, Count<PDFCheckBox>(doc));
+            Assert.All(doc.ca.listControls, c => Assert.Equal(1, c.PageNumber));
+
+            Item<ToolStripButton>(main, "toolAddBox").PerformClick();
+            Assert.Equal(3, Count<PDFTextBox>(doc));
+            Assert.Same(doc.ca.listControls.Last(), doc.PDFSelectedControl);
+            Assert.True(doc.DocumentWasModified);
+        }
+
+        [Fact]
+        public void HoverSuggestion_UnderTheMouse_IsAddedOnClick()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenPlain(main, Files.FormPdf());
+            Item<ToolStripButton>(main, "toolLookForControlsUnderMouse").PerformClick();
+            // Inside the second box: 150-dpi pixels of (200 pt, 128 pt), scaled to the screen.
+            float scale = (float)doc.pbPDFImage.ClientSize.Width / doc.pbPDFImage.Image.Width;
+            Cursor.Position = doc.pbPDFImage.PointToScreen(new Point((int)(200 / 72f * 150 * scale), (int)(128 / 72f * 150 * scale)));
+            Ui.WaitFor(() => Priv.Get<Rectangle>(doc, "currentSuggestedRect") != Rectangle.Empty, 10);
+
+            Priv.Call(doc, "pbPDFImage_MouseUp", doc.pbPDFImage, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            PDFTextBox added = (PDFTextBox)doc.ca.listControls.Single();
+            Assert.InRange(added.NonScaledPos.Y, 116 / 72f * 150 - 3, 116 / 72f * 150 + 3);
+            Assert.InRange(added.NonScaledSize.Width, 250 / 72f * 150 - 6, 250 / 72f * 150 + 6);
+        }
+
+        [Fact]
+        public void Fill_TextAndCheckBoxes_ByKeysAndContextMenu()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenDetected(main);
+            PDFTextBox box = First<PDFTextBox>(doc);
+            box.Text = "Jane Doe";
+            PDFCheckBox check = First<PDFCheckBox>(doc);
+
+            Priv.Call(check, "OnKeyDown", new KeyEventArgs(Keys.Space));
+            Assert.True(check.Checked);
+            Priv.Call(doc, "DisplayRightClickMenu", check, new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0));
+            ContextMenuStrip menu = Priv.Get<ContextMenuStrip>(doc, "contextMenu");
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Uncheck").PerformClick();
+            menu.Close();
+            Assert.False(check.Checked);
+
+            // A read-only text box swallows keys.
+            box.ReadOnly = true;
+            KeyEventArgs key = new KeyEventArgs(Keys.A);
+            Priv.Call(box, "OnKeyDown", key);
+            Assert.True(key.Handled);
+        }
+
+        [Fact]
+        public void EditFields_LockedOnesStayPut_ResetPositionBringsThemBack_DeleteAndClearAll()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenDetected(main);
+            PDFTextBox box = First<PDFTextBox>(doc);
+            doc.SelectedControl = box;
+            Point start = box.Location;
+            Action drag = () =>
+            {
+                Point target = doc.pbPDFImage.PointToScreen(new Point(start.X + 40, start.Y + 30));
+                Cursor.Position = target;
+                Ui.WaitFor(() => Control.MousePosition == target, 10);
+                Priv.Call(doc, "control_MouseMove", box, new MouseEventArgs(MouseButtons.Left, 0, 0, 0, 0));
+                Priv.Call(doc, "control_MouseMove", box, new MouseEventArgs(MouseButtons.Left, 0, 0, 0, 0));
+            };
+
+            // A document opens with all its fields locked; Lock All toggles that.
+            Assert.True(doc.LockedAllFields);
+            Item<ToolStripButton>(main, "toolStripButtonLockAll").PerformClick();
+            Assert.False(doc.LockedAllFields);
+
+            Item<ToolStripButton>(main, "toolStripButtonLock").PerformClick();
+            Assert.True(box.Locked);
+            drag();
+            Assert.Equal(start, box.Location);
+
+            Item<ToolStripButton>(main, "toolStripButtonLock").PerformClick();
+            drag();
+            Assert.NotEqual(start, box.Location);
+            Assert.True(Item<ToolStripButton>(main, "toolStripButtonResetPosition").Enabled);
+            Item<ToolStripMenuItem>(main, "resetPositionToolStripMenuItem").PerformClick();
+            Assert.Equal(start, box.Location);
+
+            box.Text = "to be cleared";
+            Item<ToolStripMenuItem>(main, "clearAllToolStripMenuItem").PerformClick();
+            Assert.Equal("", box.Text);
+
+            Item<ToolStripButton>(main, "toolStripButtonDelete").PerformClick();
+            Assert.DoesNotContain(box, doc.ca.listControls.Cast<object>());
+            Assert.Equal(2, doc.ca.listControls.Count);
+        }
+
+        [Fact]
+        public void Tab_MovesTheSelectionInReadingOrder_AndShiftTabBack()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenDetected(main);
+            Control[] order = doc.ca.listControls.Cast<Control>().OrderBy(c => c.Top).ToArray();
+            doc.SelectedControl = order[0];
+            Priv.Call(main, "Main_KeyUp", main, new KeyEventArgs(Keys.Tab));
+            Assert.Same(order[1], doc.SelectedControl);
+            Priv.Call(main, "Main_KeyUp", main, new KeyEventArgs(Keys.Tab));
+            Priv.Call(main, "Main_KeyUp", main, new KeyEventArgs(Keys.Tab));
+            Assert.Same(order[0], doc.SelectedControl);
+            Priv.Call(main, "Main_KeyUp", main, new KeyEventArgs(Keys.Tab | Keys.Shift));
+            Assert.Same(order[2], doc.SelectedControl);
+        }
+
+        [Fact]
+        public void Format_FontSizeTypeAndAlignmentOfATextBox_AndTheDefaultSizeOfAllPages()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenDetected(main, 2);
+            PDFTextBox box = First<PDFTextBox>(doc);
+            doc.SelectedControl = box;
+
+            ToolStripComboBox size = Item<ToolStripComboBox>(main, "toolStripComboBoxFontSizeOfControlNew");
+            size.SelectedIndex = size.FindStringExact("20 pt");
+            Assert.Equal(20f, box.Font.SizeInPoints);
+            Assert.False(box.UseDefaultFont);
+
+            ToolStripComboBox type = Item<ToolStripComboBox>(main, "toolStripComboBoxTextBoxTypeNew");
+            type.SelectedIndex = type.FindStringExact("Multi Line");
+            Assert.True(box.Multiline);
+            Assert.Equal(true, box.DefaultMultiline);
+            type.SelectedIndex = type.FindStringExact("Single Line");
+            Assert.False(box.Multiline);
+
+            Item<ToolStripButton>(main, "toolStripButtonRightNew").PerformClick();
+            Assert.Equal(HorizontalAlignment.Right, box.SelectionAlignment);
+            Item<ToolStripButton>(main, "toolStripButtonVAlignBottom").PerformClick();
+            Assert.Equal(PDFTextBox.VerticalAlignment.Bottom, box.vAlignment);
+
+            // The default size asks whether it is for all pages; Yes applies it to both.
+            using (Ui.Answer(DialogResult.Yes))
+            {
+                ToolStripComboBox pageSize = Item<ToolStripComboBox>(main, "toolStripComboBoxFontSizeNew");
+                pageSize.SelectedIndex = pageSize.FindStringExact("12 pt");
+            }
+            Assert.Equal(new[] { 12f, 12f }, doc.PagesDefaultFontSize);
+            Assert.Equal(12f, doc.ca.listControls.OfType<PDFTextBox>().Single(b => b.PageNumber == 1 && b != box).Font.SizeInPoints);
+            Assert.Equal(20f, box.Font.SizeInPoints);
+        }
+
+        [Fact]
+        public void Zoom_ScalesThePageAndItsFields()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenDetected(main);
+            PDFTextBox box = First<PDFTextBox>(doc);
+            ToolStripComboBox zoom = Item<ToolStripComboBox>(main, "toolStripComboBoxZoom");
+            zoom.SelectedIndex = zoom.FindStringExact("100%");
+            int full = box.Width;
+            Assert.Equal(doc.pbPDFImage.Image.Width, doc.pbPDFImage.Width);
+            Item<ToolStripMenuItem>(main, "toolStripMenuItem50").PerformClick();
+            Assert.Equal("50%", main.ZoomText);
+            Assert.InRange(box.Width, full / 2 - 2, full / 2 + 2);
+            Assert.InRange(doc.pbPDFImage.Width, doc.pbPDFImage.Image.Width / 2 - 2, doc.pbPDFImage.Image.Width / 2 + 2);
+        }
+
+        [Fact]
+        public void Pages_PageDownAndToolbarArrows_ChangeTheCurrentPage()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenPlain(main, Files.FormPdf(2));
+            Priv.Call(main, "Main_KeyUp", main, new KeyEventArgs(Keys.Next));
+            Assert.Equal(2, doc.CurrentPage);
+            Priv.Call(main, "Main_KeyUp", main, new KeyEventArgs(Keys.Next));
+            Assert.Equal(2, doc.CurrentPage);
+            Item<ToolStripButton>(main, "toolStripButtonPageUp").PerformClick();
+            Assert.Equal(1, doc.CurrentPage);
+        }
+
+        [Fact]
+        public void SaveAndReopen_DrawsTheFilledTextOnThePage_AndRestoresTheFields()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenDetected(main);
+            First<PDFTextBox>(doc).Text = "Hello Saved";
+            First<PDFCheckBox>(doc).Checked = true;
+            string saved = Path.Combine(Files.TempDir(), "filled.pdf");
+            File.Copy(doc.strPDFPath, saved);
+            doc.strPDFPath = saved;
+            Item<ToolStripMenuItem>(main, "saveToolStripMenuItem1").PerformClick();
+            Assert.False(doc.DocumentWasModified);
+            Assert.Contains("Hello Saved", PdfText(saved));
+
+            Main again = Start();
+            PDFDocument reopened = Open(again, saved);
+            // Mono's rich text box ends its text with a paragraph mark.
+            Assert.Equal("Hello Saved", First<PDFTextBox>(reopened).Text.TrimEnd());
+            Assert.True(First<PDFCheckBox>(reopened).Checked);
+            Assert.Equal(3, reopened.ca.listControls.Count);
+            // The drawn text layer is taken off again while the fields are edited.
+            QuickPDFAX0714.PDFLibrary pdf = Priv.Get<QuickPDFAX0714.PDFLibrary>(reopened, "qp");
+            pdf.SelectPage(1);
+            Assert.Equal(1, pdf.LayerCount());
+        }
+
+        private static string PdfText(string path)
+        {
+            System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + path + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(psi))
+                return p.StandardOutput.ReadToEnd();
+        }
+    }
+}
