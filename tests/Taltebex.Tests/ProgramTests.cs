@@ -303,9 +303,160 @@ namespace Taltebex.Tests
 
         private static string PdfText(string path)
         {
-            System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + path + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
+            return Shell("pdftotext", "\"" + path + "\" -");
+        }
+
+        [Fact]
+        public void Print_SendsEveryChosenPageWithItsFields()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenDetected(main, 2);
+            typeof(Main).GetField("iStartPage", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, 1);
+            typeof(Main).GetField("iFinishPage", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, 2);
+            typeof(Main).GetField("iCurentPrintedPage", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, 1);
+            System.Drawing.Printing.PrintDocument pd = new System.Drawing.Printing.PrintDocument();
+            System.Drawing.Printing.PreviewPrintController preview = new System.Drawing.Printing.PreviewPrintController();
+            pd.PrintController = preview;
+            pd.PrintPage += (sender, e) => Priv.Call(main, "pd_PrintPage", sender, e);
+            pd.Print();
+            Assert.Equal(2, preview.GetPreviewPageInfo().Length);
+        }
+
+        [Fact]
+        public void CloseAsksToSaveChanges_CancelKeepsTheDocument_NoClosesIt_ThenExit()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenDetected(main);
+            Assert.True(doc.DocumentWasModified);
+            using (Ui.Answer(DialogResult.Cancel))
+                Item<ToolStripMenuItem>(main, "closeToolStripMenuItem").PerformClick();
+            Assert.Contains(Ui.Seen, t => t.Contains("Do you want to save changes?"));
+            Assert.False(doc.IsDisposed);
+            using (Ui.Answer(DialogResult.No))
+                Item<ToolStripMenuItem>(main, "closeToolStripMenuItem").PerformClick();
+            Assert.True(doc.IsDisposed);
+            Assert.False(Item<SplitContainer>(main, "splitContainerMainWindow").Visible);
+
+            Item<ToolStripMenuItem>(main, "exitToolStripMenuItem").PerformClick();
+            Assert.True(main.IsDisposed);
+        }
+
+        [Fact]
+        public void RecentFiles_DroppedFileIsKeptAcrossRuns_AndAMissingOneIsDropped()
+        {
+            string path = Files.FormPdf();
+            Main main = Start();
+            using (Ui.Answer(DialogResult.OK))
+            {
+                Priv.Call(main, "Main_DragDrop", main, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                Ui.WaitFor(() => main.Enabled && !main.progress.Visible);
+            }
+            Assert.Equal(3, Doc(main).ca.listControls.Count);
+            using (Ui.Answer(DialogResult.No))
+                main.Close();
+
+            Main next = Start();
+            ToolStripMenuItem file = Item<ToolStripMenuItem>(next, "fileToolStripMenuItem");
+            ToolStripItem entry = file.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "&1 " + path);
+            File.Delete(path);
+            using (Ui.Answer(DialogResult.OK))
+                entry.PerformClick();
+            Assert.Contains(Ui.Seen, t => t.Contains("does not exist"));
+            Assert.DoesNotContain(file.DropDownItems.Cast<ToolStripItem>(), i => i.Text.EndsWith(path));
+        }
+
+        [Fact]
+        public void About_ShowsTheAboutDialog()
+        {
+            Main main = Start();
+            Form shown = null;
+            using (Ui.Answer(DialogResult.OK, f => { if (f is About) { shown = f; f.Close(); } }))
+                Item<ToolStripMenuItem>(main, "aboutToolStripMenuItem").PerformClick();
+            Assert.NotNull(shown);
+        }
+
+        [Fact]
+        public void LoggingMenu_TurnsLoggingOnAndOff_AndTheNextStartShowsIt()
+        {
+            bool before = LogSys.GetEnableLogging();
+            try
+            {
+                LogSys.SetEnableLogging(false);
+                Main main = Start();
+                ToolStripMenuItem logging = Item<ToolStripMenuItem>(main, "enableLoggingToolStripMenuItem");
+                Assert.Equal("&Enable Logging", logging.Text);
+                logging.PerformClick();
+                Assert.True(LogSys.GetEnableLogging());
+                Assert.Equal("&Disable Logging", Item<ToolStripMenuItem>(Start(), "enableLoggingToolStripMenuItem").Text);
+            }
+            finally
+            {
+                LogSys.SetEnableLogging(before);
+            }
+        }
+
+        [Fact]
+        public void ReportProblem_FromTheHelpMenu_StartsTheReportToolBesideTheProgram()
+        {
+            DateTime started = DateTime.Now.AddSeconds(-1);
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WelsaRel.exe");
+            System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
+            try
+            {
+                string window = "";
+                Ui.WaitFor(() => (window = Shell("xdotool", "search --name \"Taltebex PDF Form Filler\"").Trim()) != "", 60);
+                window = window.Split('\n')[0];
+                // Help > Problem Reporting > Report Problem, by the menus' access keys.
+                Shell("xdotool", "windowfocus --sync " + window);
+                Shell("xdotool", "key --window " + window + " alt+h");
+                System.Threading.Thread.Sleep(500);
+                Shell("xdotool", "key p");
+                System.Threading.Thread.Sleep(500);
+                Shell("xdotool", "key r");
+                Func<string> report = () => Directory.GetFiles(Path.GetTempPath(), "WelsaRel_report_*.txt")
+                    .FirstOrDefault(f => File.GetLastWriteTime(f) >= started);
+                Ui.WaitFor(() => report() != null, 30);
+                Assert.StartsWith("Problem report for " + exe, File.ReadAllText(report()));
+            }
+            finally
+            {
+                p.Kill();
+            }
+        }
+
+        private static string Shell(string program, string args)
+        {
+            System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(program, args) { UseShellExecute = false, RedirectStandardOutput = true };
             using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(psi))
-                return p.StandardOutput.ReadToEnd();
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output;
+            }
+        }
+
+        [Fact]
+        public void Start_WithAPdfPathArgument_OpensThatFile()
+        {
+            bool before = LogSys.GetEnableLogging();
+            string path = Files.FormPdf();
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WelsaRel.exe");
+            string log = LogSys.GetLogFilePath(exe);
+            File.Delete(log);
+            LogSys.SetEnableLogging(true);
+            System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "\"" + exe + "\" \"" + path + "\"") { UseShellExecute = false });
+            try
+            {
+                Ui.WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains("PFF.Main LoadFile() end"), 60);
+                string text = File.ReadAllText(log);
+                Assert.Contains("LoadFile(" + path + ") start", text);
+                Assert.Contains("Page count is 1", text);
+            }
+            finally
+            {
+                LogSys.SetEnableLogging(before);
+                p.Kill();
+            }
         }
     }
 }
