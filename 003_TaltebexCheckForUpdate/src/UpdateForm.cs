@@ -166,6 +166,7 @@ namespace Taltebex.CheckForUpdate
 			lblInfo.Text = "Version " + ubdNewest.Version + " is available (yours is " + strCurrentProductVersion + ").";
 			btnDescription.Enabled = !string.IsNullOrEmpty(ubdNewest.Description);
 			btnDownload.Enabled = true;
+			btnDownload.Select();
 		}
 
 		private void btnDescription_Click(object sender, EventArgs e)
@@ -240,6 +241,7 @@ namespace Taltebex.CheckForUpdate
 			lblInfo.Text = strReason;
 			btnPause.Enabled = false;
 			btnDownload.Enabled = true;
+			btnDownload.Select();
 		}
 
 		private void btnPause_Click(object sender, EventArgs e)
