@@ -654,8 +654,9 @@ namespace WelsaRel
 
             LogSys.LogInfo(LogPrefix + "DrawImage calling...");
             // The page image is stretched to the printable area, which does not keep the aspect
-            // ratio.
-            ev.Graphics.DrawImage(bitmap, ev.Graphics.VisibleClipBounds);
+            // ratio. Mono's printer graphics report no visible clip; the page bounds stand in there.
+            RectangleF printArea = ev.Graphics.VisibleClipBounds;
+            ev.Graphics.DrawImage(bitmap, printArea.IsEmpty ? (RectangleF)ev.PageBounds : printArea);
             LogSys.LogInfo(LogPrefix + "OK");
 
             // HasMorePages makes the PrintDocument raise this event again for the next page.

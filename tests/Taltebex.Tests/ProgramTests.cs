@@ -307,19 +307,45 @@ namespace Taltebex.Tests
         }
 
         [Fact]
-        public void Print_SendsEveryChosenPageWithItsFields()
+        public void Print_SendsEveryPageWithItsFieldsToThePrinter()
         {
+            // CUPS's PDF printer stands in for the host's printer and writes to ~/PDF.
+            string output = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            Directory.CreateDirectory(output);
+            string[] before = Directory.GetFiles(output);
             Main main = Start();
-            PDFDocument doc = OpenDetected(main, 2);
-            typeof(Main).GetField("iStartPage", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, 1);
-            typeof(Main).GetField("iFinishPage", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, 2);
-            typeof(Main).GetField("iCurentPrintedPage", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, 1);
-            System.Drawing.Printing.PrintDocument pd = new System.Drawing.Printing.PrintDocument();
-            System.Drawing.Printing.PreviewPrintController preview = new System.Drawing.Printing.PreviewPrintController();
-            pd.PrintController = preview;
-            pd.PrintPage += (sender, e) => Priv.Call(main, "pd_PrintPage", sender, e);
-            pd.Print();
-            Assert.Equal(2, preview.GetPreviewPageInfo().Length);
+            OpenDetected(main, 2);
+            using (Ui.Answer(DialogResult.OK, f =>
+            {
+                foreach (Button b in All(f).OfType<Button>())
+                    if (b.Text == "OK" && f.Tag == null && !(f is Main))
+                    {
+                        f.Tag = "printing";
+                        f.BeginInvoke(new MethodInvoker(b.PerformClick));
+                    }
+            }))
+            {
+                Item<ToolStripMenuItem>(main, "printToolStripMenuItem").PerformClick();
+            }
+            string printed = null;
+            Ui.WaitFor(() => (printed = Directory.GetFiles(output).Except(before).FirstOrDefault(f => new FileInfo(f).Length > 0)) != null, 60);
+            long size = -1;
+            Ui.WaitFor(() => size == (size = new FileInfo(printed).Length) && Shell("pdfinfo", "\"" + printed + "\"").Contains("Pages:"), 30);
+            Assert.Matches(@"Pages:\s+2\b", Shell("pdfinfo", "\"" + printed + "\""));
+            string png = Path.Combine(Files.TempDir(), "page");
+            Shell("pdftoppm", "-png -r 30 -f 1 -l 1 -singlefile \"" + printed + "\" \"" + png + "\"");
+            using (Bitmap page = new Bitmap(png + ".png"))
+                Assert.Contains(Enumerable.Range(0, page.Width * page.Height), i => page.GetPixel(i % page.Width, i / page.Width).GetBrightness() < 0.8f);
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in All(c))
+                    yield return child;
+            }
         }
 
         [Fact]
