@@ -311,6 +311,14 @@ namespace WelsaRel
                     Rtf = Rtf.Insert(indx + 5, "\\sb" + (iTextTopMargin * 14).ToString());
                 }
 
+                // Mono's rich text box ends text read from Rtf with a paragraph mark, which a single
+                // line does not hold.
+                while (base.Text.EndsWith("\n"))
+                {
+                    Select(TextLength - 1, 1);
+                    SelectedText = "";
+                }
+
                 g.Dispose();
                 // Assigning Rtf drops the zoom, so it is applied again.
                 ZoomFactor = zoomFactor;

@@ -291,8 +291,7 @@ namespace Taltebex.Tests
 
             Main again = Start();
             PDFDocument reopened = Open(again, saved);
-            // Mono's rich text box ends its text with a paragraph mark.
-            Assert.Equal("Hello Saved", First<PDFTextBox>(reopened).Text.TrimEnd());
+            Assert.Equal("Hello Saved", First<PDFTextBox>(reopened).Text);
             Assert.True(First<PDFCheckBox>(reopened).Checked);
             Assert.Equal(3, reopened.ca.listControls.Count);
             // The drawn text layer is taken off again while the fields are edited.
