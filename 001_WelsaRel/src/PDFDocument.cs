@@ -263,6 +263,16 @@ namespace WelsaRel {
             bStopRendering = true;
 
             int ret = 0;
+            // Pages not rendered yet come from the opened document, before the new one replaces it.
+            for(int i = 1; i <= PageCount; i++) {
+               // Render pages
+               if(imageCache != null && imageCache[i - 1] == null) {
+                  quickPDFImagesCache[i - 1] = qp.RenderPageToVariant(150, i, 5);
+                  lock(imageCache) {
+                     imageCache[i - 1] = Image.FromStream(new MemoryStream(quickPDFImagesCache[i - 1]));
+                  }
+               }
+            }
             int doc = qp.NewDocument(); // Create new document.
 
             TimeSpan ts1 = dateStart1.Subtract(DateTime.Now);
@@ -286,14 +296,6 @@ namespace WelsaRel {
             dateStart1 = DateTime.Now;
 
             for(int i = 1; i <= PageCount; i++) {
-               // Render pages
-               if(imageCache != null && imageCache[i - 1] == null) {
-                  quickPDFImagesCache[i - 1] = qp.RenderPageToVariant(150, i, 5);
-                  lock(imageCache) {
-                     imageCache[i - 1] = Image.FromStream(new MemoryStream(quickPDFImagesCache[i - 1]));
-                  }
-               }
-
                qp.SelectPage(i);
                ret = qp.AddImageFromVariant(quickPDFImagesCache[i - 1], 0);
                ret = qp.SelectImage(ret);

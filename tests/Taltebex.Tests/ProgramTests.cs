@@ -300,6 +300,26 @@ namespace Taltebex.Tests
             Assert.Equal(1, pdf.LayerCount());
         }
 
+        [Fact]
+        public void Save_KeepsPagesThatWereNeverShown()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenPlain(main, Files.FormPdf(2));
+            string saved = Path.Combine(Files.TempDir(), "saved.pdf");
+            doc.strPDFPath = saved;
+            Item<ToolStripMenuItem>(main, "saveToolStripMenuItem1").PerformClick();
+            Assert.True(HasInk(saved, 2));
+        }
+
+        /// <summary>Whether a page of a PDF shows anything dark.</summary>
+        private static bool HasInk(string pdf, int page)
+        {
+            string png = Path.Combine(Files.TempDir(), "page");
+            Shell("pdftoppm", "-png -r 30 -f " + page + " -l " + page + " -singlefile \"" + pdf + "\" \"" + png + "\"");
+            using (Bitmap image = new Bitmap(png + ".png"))
+                return Enumerable.Range(0, image.Width * image.Height).Any(i => image.GetPixel(i % image.Width, i / image.Width).GetBrightness() < 0.8f);
+        }
+
         private static string PdfText(string path)
         {
             return Shell("pdftotext", "\"" + path + "\" -");
@@ -331,10 +351,7 @@ namespace Taltebex.Tests
             long size = -1;
             Ui.WaitFor(() => size == (size = new FileInfo(printed).Length) && Shell("pdfinfo", "\"" + printed + "\"").Contains("Pages:"), 30);
             Assert.Matches(@"Pages:\s+2\b", Shell("pdfinfo", "\"" + printed + "\""));
-            string png = Path.Combine(Files.TempDir(), "page");
-            Shell("pdftoppm", "-png -r 30 -f 1 -l 1 -singlefile \"" + printed + "\" \"" + png + "\"");
-            using (Bitmap page = new Bitmap(png + ".png"))
-                Assert.Contains(Enumerable.Range(0, page.Width * page.Height), i => page.GetPixel(i % page.Width, i / page.Width).GetBrightness() < 0.8f);
+            Assert.True(HasInk(printed, 1));
         }
 
         private static IEnumerable<Control> All(Control parent)
