@@ -110,11 +110,28 @@ namespace Taltebex.Tests
                 Updater.strURLForUpdate = server.Url;
                 Updater updater = NewUpdater("ZipProd", "1.0.0.0");
 
-                using (Ui.Answer(DialogResult.OK, ClickDownload))
+                string description = null;
+                using (Ui.Answer(DialogResult.OK, f =>
+                {
+                    // The build's description is read first, in its own dialog, then the build is downloaded.
+                    if (f is UpdateDescriptionForm)
+                    {
+                        description = ((UpdateDescriptionForm)f).lblText.Text;
+                        f.Close();
+                    }
+                    else if (f is UpdateForm && description == null && Ui.Find<Button>(f, "btnDescription").Enabled && f.Tag == null)
+                    {
+                        f.Tag = "reading";
+                        f.BeginInvoke(new MethodInvoker(Ui.Find<Button>(f, "btnDescription").PerformClick));
+                    }
+                    else if (description != null)
+                        ClickDownload(f);
+                }))
                 {
                     string path = updater.LaunchCheckForUpdate("ZipProd");
                     Assert.Equal("hello update", File.ReadAllText(Path.Combine(path, "sub", "a.txt")));
                 }
+                Assert.Equal("new things", description);
                 Assert.Equal(UpdateTypes.ZIP, updater.GetUpdateType());
             }
         }
