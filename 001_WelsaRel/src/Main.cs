@@ -650,6 +650,23 @@ namespace WelsaRel
 
             LogSys.LogInfo(LogPrefix + "DrawToBitmap() calling...");
             PdfForm.pbPDFImage.DrawToBitmap(bitmap, new Rectangle(0, 0, PdfForm.pbPDFImage.Image.Width, PdfForm.pbPDFImage.Image.Height));
+            // Mono's DrawToBitmap leaves out child controls, so there the visible fields are drawn in
+            // one by one.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    foreach (Control field in PdfForm.pbPDFImage.Controls)
+                    {
+                        if (!field.Visible) continue;
+                        using (Bitmap fieldBitmap = new Bitmap(field.Width, field.Height))
+                        {
+                            field.DrawToBitmap(fieldBitmap, new Rectangle(0, 0, field.Width, field.Height));
+                            g.DrawImage(fieldBitmap, field.Location);
+                        }
+                    }
+                }
+            }
             LogSys.LogInfo(LogPrefix + "OK");
 
             LogSys.LogInfo(LogPrefix + "DrawImage calling...");

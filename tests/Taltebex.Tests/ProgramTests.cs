@@ -312,12 +312,16 @@ namespace Taltebex.Tests
         }
 
         /// <summary>Whether a page of a PDF shows anything dark.</summary>
-        private static bool HasInk(string pdf, int page)
+        private static bool HasInk(string pdf, int page, RectangleF? part = null)
         {
             string png = Path.Combine(Files.TempDir(), "page");
-            Shell("pdftoppm", "-png -r 30 -f " + page + " -l " + page + " -singlefile \"" + pdf + "\" \"" + png + "\"");
+            Shell("pdftoppm", "-png -r 60 -f " + page + " -l " + page + " -singlefile \"" + pdf + "\" \"" + png + "\"");
             using (Bitmap image = new Bitmap(png + ".png"))
-                return Enumerable.Range(0, image.Width * image.Height).Any(i => image.GetPixel(i % image.Width, i / image.Width).GetBrightness() < 0.8f);
+            {
+                RectangleF r = part ?? new RectangleF(0, 0, 1, 1);
+                Rectangle area = Rectangle.Round(new RectangleF(r.X * image.Width, r.Y * image.Height, r.Width * image.Width, r.Height * image.Height));
+                return Enumerable.Range(area.Left, area.Width).Any(x => Enumerable.Range(area.Top, area.Height).Any(y => image.GetPixel(x, y).GetBrightness() < 0.8f));
+            }
         }
 
         private static string PdfText(string path)
@@ -333,7 +337,10 @@ namespace Taltebex.Tests
             Directory.CreateDirectory(output);
             string[] before = Directory.GetFiles(output);
             Main main = Start();
-            OpenDetected(main, 2);
+            PDFDocument doc = OpenDetected(main, 2);
+            First<PDFCheckBox>(doc).Checked = true;
+            ToolStripComboBox zoom = Item<ToolStripComboBox>(main, "toolStripComboBoxZoom");
+            zoom.SelectedIndex = zoom.FindStringExact("100%");
             using (Ui.Answer(DialogResult.OK, f =>
             {
                 foreach (Button b in All(f).OfType<Button>())
@@ -352,6 +359,8 @@ namespace Taltebex.Tests
             Ui.WaitFor(() => size == (size = new FileInfo(printed).Length) && Shell("pdfinfo", "\"" + printed + "\"").Contains("Pages:"), 30);
             Assert.Matches(@"Pages:\s+2\b", Shell("pdfinfo", "\"" + printed + "\""));
             Assert.True(HasInk(printed, 1));
+            // The checked box's cross, drawn by the field, is in the middle of the square at (120, 172) pt.
+            Assert.True(HasInk(printed, 1, new RectangleF(124 / 595f, 176 / 842f, 6 / 595f, 6 / 842f)));
         }
 
         private static IEnumerable<Control> All(Control parent)
