@@ -75,6 +75,20 @@ namespace Taltebex.Tests
             Assert.Contains(Ui.Seen, s => s.Contains("Auto-detection complete!"));
         }
 
+        [Fact]
+        public void DetectionOnLoad_CancelledFromTheProgressWindow_AddsNothing()
+        {
+            Main main = Start();
+            using (Ui.Answer(DialogResult.OK))
+            {
+                Priv.Call(main, "LoadFile", Files.FormPdf(3));
+                Ui.Find<Button>(main.progress, "btnCancel").PerformClick();
+                Ui.WaitFor(() => main.Enabled && !main.progress.Visible);
+            }
+            Assert.Empty(Doc(main).ca.listControls);
+            Assert.DoesNotContain(Ui.Seen, s => s.Contains("Auto-detection complete!"));
+        }
+
         /// <summary>Opens without detection on load, as with Options > Auto Detect On Load unchecked.</summary>
         private PDFDocument OpenPlain(Main main, string path)
         {
