@@ -120,17 +120,6 @@ namespace Taltebex.Tests
             l.Stop();
             return port;
         }
-
-        public static string Run(string exe, string args, int timeoutMs = 60000)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + args) { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process p = Process.Start(psi))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit(timeoutMs);
-                return output;
-            }
-        }
     }
 
     /// <summary>The update server stand-in on a free loopback port, serving a data folder of the test's own.</summary>

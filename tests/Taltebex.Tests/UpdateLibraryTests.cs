@@ -13,10 +13,13 @@ namespace Taltebex.Tests
 {
     public class UpdateLibraryTests
     {
+        /// <summary>Where Updater keeps the BBInfo cookie beside the wininet cookie store.</summary>
+        private static readonly string SettingsFile = Path.Combine(
+            (string)typeof(Updater).GetField("strSettingsPath", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), "settings.set");
+
         public UpdateLibraryTests()
         {
-            string settings = (string)typeof(Updater).GetField("strSettingsPath", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            File.Delete(Path.Combine(settings, "settings.set"));
+            File.Delete(SettingsFile);
             File.Delete(Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".wininet_cookies"));
         }
 
@@ -61,8 +64,7 @@ namespace Taltebex.Tests
 
             // A second product joins the first, and the cookie store still answers without the settings file.
             NewUpdater("OtherProduct", "2.0.0.0");
-            string settings = (string)typeof(Updater).GetField("strSettingsPath", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            File.Delete(Path.Combine(settings, "settings.set"));
+            File.Delete(SettingsFile);
             Assert.Equal(new[] { "TestProduct", "OtherProduct" }, BBInfo().Elements("App").Select(a => (string)a.Attribute("name")));
         }
 
