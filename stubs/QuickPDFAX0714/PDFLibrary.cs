@@ -38,6 +38,12 @@ namespace QuickPDFAX0714
                 GlobalFontSettings.FontResolver = new SingleFontResolver();
         }
 
+        /// <summary>The library starts with a new blank document, as NewDocument makes.</summary>
+        public PDFLibrary()
+        {
+            NewDocument();
+        }
+
         public int UnlockKey(string licenseKey)
         {
             return 0;
@@ -47,8 +53,18 @@ namespace QuickPDFAX0714
         {
             lock (sync)
             {
+                PdfDocument loaded;
+                try
+                {
+                    loaded = PdfReader.Open(new MemoryStream(File.ReadAllBytes(fileName)), PdfDocumentOpenMode.Modify);
+                }
+                catch (Exception)
+                {
+                    // A file that can't be read fails by the result; work goes on in the document there was.
+                    return 0;
+                }
                 CloseGraphics();
-                document = PdfReader.Open(new MemoryStream(File.ReadAllBytes(fileName)), PdfDocumentOpenMode.Modify);
+                document = loaded;
                 selectedPage = 1;
                 return 1;
             }
@@ -78,7 +94,7 @@ namespace QuickPDFAX0714
         public int PageCount()
         {
             lock (sync)
-                return document == null ? 0 : document.PageCount;
+                return document.PageCount;
         }
 
         public int SelectPage(int pageNumber)

@@ -76,6 +76,20 @@ namespace Taltebex.Tests
         }
 
         [Fact]
+        public void OpenAFileThatIsNotAPdf_LeavesTheProgramRunning_AndAGoodPdfOpensAfterIt()
+        {
+            Main main = Start();
+            string bad = Path.Combine(Files.TempDir(), "bad.pdf");
+            File.WriteAllText(bad, "this is not a PDF");
+            Assert.Empty(Open(main, bad).ca.listControls);
+            Assert.True(main.Visible);
+
+            PDFDocument doc = Open(main, Files.FormPdf());
+            Assert.Equal(3, doc.ca.listControls.Count);
+            Assert.Contains(Ui.Seen, s => s.Contains("Auto-detection complete!"));
+        }
+
+        [Fact]
         public void DetectionOnLoad_CancelledFromTheProgressWindow_AddsNothing()
         {
             Main main = Start();
