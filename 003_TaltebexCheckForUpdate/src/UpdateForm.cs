@@ -31,6 +31,7 @@ namespace Taltebex.CheckForUpdate
 		private UpdateTypes utUpdateType = UpdateTypes.FileList;
 		private BBUpdates.UpdateBuildDetails ubdNewest;
 		private bool bPaused;
+		private int iProgressQueued;
 
 		public UpdateForm(string strProductName, string strQuality, TSetStringValue setStringValue, TSetRegistryValue setRegistryValue, TSetUpdateType setUpdateType)
 		{
@@ -132,6 +133,7 @@ namespace Taltebex.CheckForUpdate
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Check for Update";
 			this.Shown += new System.EventHandler(this.UpdateForm_Shown);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.UpdateForm_FormClosing);
 			this.panel1.ResumeLayout(false);
 			this.ResumeLayout(false);
 		}
@@ -186,7 +188,13 @@ namespace Taltebex.CheckForUpdate
 			lud.strDownloadURL = ubdNewest.DownloadURL;
 
 			FileTransferProcessEvents events = new FileTransferProcessEvents();
-			events.OnProgressEvent = process => BeginInvoke(new MethodInvoker(() => ShowProgress(process.TransmitedBytes, process.TotalBytes)));
+			// Progress comes per buffer: one update at a time waits for the dialog, so that on a fast
+			// link clicks are not queued behind thousands of them.
+			events.OnProgressEvent = process =>
+			{
+				if (System.Threading.Interlocked.Exchange(ref iProgressQueued, 1) == 0)
+					BeginInvoke(new MethodInvoker(() => { iProgressQueued = 0; ShowProgress(process.TransmitedBytes, process.TotalBytes); }));
+			};
 			events.OnCompleteEvent = process => BeginInvoke(new MethodInvoker(DownloadComplete));
 			events.OnErrorEvent = process => BeginInvoke(new MethodInvoker(() => DownloadFailed("The download failed.")));
 			events.OnMessageEvent = (process, message) => LogSys.LogInfo(message);
@@ -256,8 +264,13 @@ namespace Taltebex.CheckForUpdate
 
 		private void btnCancel_Click(object sender, EventArgs e)
 		{
-			utils.StopDownload();
 			DialogResult = DialogResult.Cancel;
+		}
+
+		/// <summary>However the dialog closes, a download still running is stopped, as Cancel does.</summary>
+		private void UpdateForm_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			utils.StopDownload();
 		}
 	}
 }

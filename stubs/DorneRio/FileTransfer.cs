@@ -34,6 +34,7 @@ namespace DorneRio
     private readonly string localPath;
     private readonly bool useIEProxy;
     private readonly ManualResetEvent running = new ManualResetEvent(true);
+    private readonly object raising = new object();
     private volatile bool stopped;
     private Thread worker;
 
@@ -81,10 +82,19 @@ namespace DorneRio
       running.Set();
     }
 
+    /// <summary>Once Stop returns, no handler is called any more (handlers must not wait for its caller).</summary>
     public void Stop()
     {
-      stopped = true;
+      lock (raising)
+        stopped = true;
       running.Set();
+    }
+
+    private void Raise(Action raise)
+    {
+      lock (raising)
+        if (!stopped)
+          raise();
     }
 
     private void Run()
@@ -96,14 +106,14 @@ namespace DorneRio
         {
           if (Download())
           {
-            OnComplete?.Invoke(this);
+            Raise(() => OnComplete?.Invoke(this));
           }
           return;
         }
         catch (Exception ex)
         {
           LastError = ex.Message;
-          OnMessage?.Invoke(this, "Attempt " + attempt + " failed: " + ex.Message);
+          Raise(() => OnMessage?.Invoke(this, "Attempt " + attempt + " failed: " + ex.Message));
           WebException wex = ex as WebException;
           // A server that answers with an error status is not asked again; a broken connection is.
           if (attempt >= Attempts || (wex != null && wex.Status == WebExceptionStatus.ProtocolError))
@@ -113,8 +123,7 @@ namespace DorneRio
             TransmitedBytes = 0;
         }
       }
-      if (!stopped)
-        OnError?.Invoke(this);
+      Raise(() => OnError?.Invoke(this));
     }
 
     /// <summary>Returns false when stopped before the end.</summary>
@@ -126,7 +135,7 @@ namespace DorneRio
       request.Proxy = useIEProxy ? WebRequest.GetSystemWebProxy() : null;
       if (TransmitedBytes > 0)
         request.AddRange(TransmitedBytes);
-      OnMessage?.Invoke(this, "Connecting to " + url);
+      Raise(() => OnMessage?.Invoke(this, "Connecting to " + url));
       using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
       using (Stream input = response.GetResponseStream())
       {
@@ -145,11 +154,11 @@ namespace DorneRio
               return false;
             output.Write(buffer, 0, n);
             TransmitedBytes += n;
-            OnProgress?.Invoke(this);
+            Raise(() => OnProgress?.Invoke(this));
           }
         }
       }
-      OnMessage?.Invoke(this, "Downloaded " + TransmitedBytes + " bytes to " + localPath);
+      Raise(() => OnMessage?.Invoke(this, "Downloaded " + TransmitedBytes + " bytes to " + localPath));
       return true;
     }
   }
