@@ -365,6 +365,13 @@ namespace WelsaRel
                 this.toolStripButtonAutoDetectAllFields,
                 this.toolStripSeparator7,
                 this.toolLookForControlsUnderMouse });
+            // Mono's tool strip takes the hosted combo boxes off when its items are cleared and does
+            // not put them back when the same items are added again, so there they are put back.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                toolStripMain.Controls.Add(toolStripComboBoxZoom.Control);
+                toolStripMain.Controls.Add(toolStripComboBoxFontSizeNew.Control);
+            }
 
             // menu items
             menuMainMenu.Items.Clear();

@@ -291,6 +291,24 @@ namespace Taltebex.Tests
         }
 
         [Fact]
+        public void ToolbarComboBoxes_AreOnTheToolStrip_AndTheirEntriesSetTheZoomAndThePagesDefaultSize()
+        {
+            Main main = Start();
+            PDFDocument doc = OpenDetected(main);
+            ToolStrip strip = Item<ToolStrip>(main, "toolStripMain");
+            ComboBox zoom = Item<ToolStripComboBox>(main, "toolStripComboBoxZoom").ComboBox;
+            ComboBox pageSize = Item<ToolStripComboBox>(main, "toolStripComboBoxFontSizeNew").ComboBox;
+            Assert.Same(strip, zoom.Parent);
+            Assert.Same(strip, pageSize.Parent);
+
+            zoom.SelectedIndex = zoom.FindStringExact("50%");
+            Assert.InRange(doc.pbPDFImage.Width, doc.pbPDFImage.Image.Width / 2 - 2, doc.pbPDFImage.Image.Width / 2 + 2);
+            pageSize.SelectedIndex = pageSize.FindStringExact("24 pt");
+            Assert.Equal(new[] { 24f }, doc.PagesDefaultFontSize);
+            Assert.Equal(24f, First<PDFTextBox>(doc).Font.SizeInPoints);
+        }
+
+        [Fact]
         public void Pages_PageDownAndToolbarArrows_ChangeTheCurrentPage()
         {
             Main main = Start();
