@@ -144,6 +144,15 @@ namespace WelsaRel
 
                 base.ZoomFactor = value;
                 zoomFactor = value;
+                // Mono's rich text box ignores ZoomFactor, so there the text is drawn in the font
+                // scaled by it; Font, which the field stores, keeps its size.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    int start = SelectionStart, length = SelectionLength;
+                    SelectAll();
+                    SelectionFont = new Font(Font.FontFamily, Font.Size * value, Font.Style, Font.Unit);
+                    Select(start, length);
+                }
             }
         }
         #endregion

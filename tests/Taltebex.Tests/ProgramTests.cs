@@ -275,12 +275,15 @@ namespace Taltebex.Tests
         }
 
         [Fact]
-        public void Zoom_ScalesThePageAndItsFields()
+        public void Zoom_ScalesThePageItsFieldsAndTheirText()
         {
             Main main = Start();
             PDFDocument doc = OpenDetected(main);
             PDFTextBox box = First<PDFTextBox>(doc);
+            box.Text = "Jane Doe";
             ToolStripComboBox zoom = Item<ToolStripComboBox>(main, "toolStripComboBoxZoom");
+            zoom.SelectedIndex = zoom.FindStringExact("150%");
+            int textAt150 = InkWidth(box);
             zoom.SelectedIndex = zoom.FindStringExact("100%");
             int full = box.Width;
             Assert.Equal(doc.pbPDFImage.Image.Width, doc.pbPDFImage.Width);
@@ -288,6 +291,20 @@ namespace Taltebex.Tests
             Assert.Equal("50%", main.ZoomText);
             Assert.InRange(box.Width, full / 2 - 2, full / 2 + 2);
             Assert.InRange(doc.pbPDFImage.Width, doc.pbPDFImage.Image.Width / 2 - 2, doc.pbPDFImage.Image.Width / 2 + 2);
+            // The text follows: three times as wide at 150 % as at 50 %.
+            Assert.InRange(InkWidth(box) * 2, 1, textAt150);
+        }
+
+        /// <summary>How wide the text drawn inside a field's border is.</summary>
+        private static int InkWidth(Control field)
+        {
+            using (Bitmap image = new Bitmap(field.Width, field.Height))
+            {
+                field.DrawToBitmap(image, new Rectangle(0, 0, field.Width, field.Height));
+                int[] columns = Enumerable.Range(3, field.Width - 6)
+                    .Where(x => Enumerable.Range(3, field.Height - 6).Any(y => image.GetPixel(x, y).GetBrightness() < 0.5f)).ToArray();
+                return columns.Length == 0 ? 0 : columns.Max() - columns.Min() + 1;
+            }
         }
 
         [Fact]
