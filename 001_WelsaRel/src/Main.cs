@@ -371,6 +371,10 @@ namespace WelsaRel
             {
                 toolStripMain.Controls.Add(toolStripComboBoxZoom.Control);
                 toolStripMain.Controls.Add(toolStripComboBoxFontSizeNew.Control);
+                // Mono sizes the auto-sized top panel from a flow of its strips, which puts them all in
+                // one row once the window is wide enough and covers the toolbar row; there the panel
+                // keeps the height its own layout of two rows gives it.
+                mainContainer.TopToolStripPanel.AutoSize = false;
             }
 
             // menu items

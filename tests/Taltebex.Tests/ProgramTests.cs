@@ -326,6 +326,27 @@ namespace Taltebex.Tests
         }
 
         [Fact]
+        public void Toolbar_KeepsItsRowBelowTheMenu_WhenTheWindowIsResizedFromOutside()
+        {
+            Main main = Start();
+            string path = Files.FormPdf();
+            OpenPlain(main, path);
+            ToolStripPanel top = Item<ToolStripContainer>(main, "mainContainer").TopToolStripPanel;
+            ToolStrip strip = Item<ToolStrip>(main, "toolStripMain");
+
+            // As a window manager does when it maximizes or resizes the window.
+            Size before = main.Size;
+            string window = Shell("xdotool", "search --name \"" + path + "\"").Trim();
+            Shell("xdotool", "windowsize " + window + " 1380 880");
+            Ui.WaitFor(() => main.Size != before);
+            Application.DoEvents();
+
+            Assert.Same(top, strip.Parent);
+            Assert.True(strip.Top >= Item<MenuStrip>(main, "menuMainMenu").Bottom);
+            Assert.True(top.Height >= strip.Bottom, "top panel " + top.Height + " px, toolbar row ends at " + strip.Bottom);
+        }
+
+        [Fact]
         public void Pages_PageDownAndToolbarArrows_ChangeTheCurrentPage()
         {
             Main main = Start();
