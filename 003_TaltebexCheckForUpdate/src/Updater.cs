@@ -220,11 +220,11 @@ namespace Taltebex.CheckForUpdate
             LogSys.LogInfo("uuValue: " + uuValue.ToString());
             if (uuValue == UpdatesURL.TestHost)
             {
-                SetHostForUpdate("http://updates.test.vendor.example/Updates.asmx");
+                SetHostForUpdate("https://updates.test.vendor.example/Updates.asmx");
             }
             else
             {
-                SetHostForUpdate("http://updates.vendor.example/Updates.asmx");
+                SetHostForUpdate("https://updates.vendor.example/Updates.asmx");
             }
 
             LogSys.LogInfo("SetURLForUpdate end");
@@ -442,6 +442,12 @@ namespace Taltebex.CheckForUpdate
             LogSys.LogInfo("strProductName: " + strProductName);
             LogSys.LogInfo("strXmlTracking: " + strXmlTracking);
             string strCookieValue = ReadCookie(strMainSite, "BBInfo");
+            // Without stored product info there is no product to put the tracking under.
+            if (strCookieValue == "")
+            {
+                LogSys.LogInfo("SetStatsInfo end - no product info");
+                return;
+            }
 
             strCookieValue = Utils.DecodeXML(strCookieValue);
 
@@ -523,19 +529,22 @@ namespace Taltebex.CheckForUpdate
                 {
                     if (File.Exists(strSettingsPath + strSettingsName))
                     {
-                        FileStream fs = new FileStream(strSettingsPath + strSettingsName, FileMode.Open, FileAccess.Read);
-                        BinaryReader br = new BinaryReader(fs);
+                        // A truncated or corrupt file throws while it is read; it is closed then too.
+                        using (FileStream fs = new FileStream(strSettingsPath + strSettingsName, FileMode.Open, FileAccess.Read))
+                        {
+                            BinaryReader br = new BinaryReader(fs);
 
-                        int nLength = br.ReadInt32();
-                        char[] chBuff = new char[nLength];
-                        chBuff = br.ReadChars(nLength);
+                            int nLength = br.ReadInt32();
+                            char[] chBuff = new char[nLength];
+                            chBuff = br.ReadChars(nLength);
 
-                        br.Close();
-                        fs.Close();
+                            br.Close();
+                            fs.Close();
 
-                        strReturnValue = new string(chBuff);
+                            strReturnValue = new string(chBuff);
 
-                        strReturnValue = strReturnValue.Substring(0, strReturnValue.Length - 1);
+                            strReturnValue = strReturnValue.Substring(0, strReturnValue.Length - 1);
+                        }
                     }
                     else
                     {
@@ -627,7 +636,8 @@ namespace Taltebex.CheckForUpdate
             {
                 LogSys.LogError(ex.Message + "  " + ex.StackTrace);
 
-                return false;
+                // A check that could not be made is not an answer: the caller gets the failure.
+                throw;
             }
             LogSys.LogInfo("CheckForUpdateAvailable end");
             return bReturnValue;

@@ -56,7 +56,7 @@ namespace Taltebex.CheckForUpdate
 
 		public static bool IsEmailValid(string email) 
 		{ 
-			Regex re = new Regex(@"\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*");
+			Regex re = new Regex(@"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
 			Match m = re.Match(email);
 			return m.Success;
 		}
@@ -180,11 +180,12 @@ namespace Taltebex.CheckForUpdate
 		public static string DecodeSysFileName(string name)
 		{
 			string retStr = "";
-			if ((name.Length > 0) && (name[0] == '%'))
+			// A name without a leading %folder% marker is a plain path and is taken as it is.
+			if (name.Length > 0)
 			{
 				int i = 1;
 				string sysName = "";
-				while ((i < name.Length) && (name[i] != '%'))
+				while ((name[0] == '%') && (i < name.Length) && (name[i] != '%'))
 				{
 					sysName += name[i];
 					i++;
@@ -662,7 +663,8 @@ namespace Taltebex.CheckForUpdate
 			_process.PauseTime = 1000;
 			_process.Attempts = 10;
 			_process.MD5Calculation = true;
-			engine.IntegrityMethod = DorneRio.IntegrityMethodEnum.MD5None;				
+			// The download is checked against the MD5 the server sends with it.
+			engine.IntegrityMethod = DorneRio.IntegrityMethodEnum.MD5HttpHeader;				
 			engine.DownloadMethod = DorneRio.DownloadMethodEnum.dmServer;
 			engine.UploadMethod = DorneRio.UploadMethodEnum.PutHTTPUpload;
 			engine.LogFileLocation = Path.GetTempPath();					

@@ -1,10 +1,12 @@
 // Stand-in for the outside file-transfer component (its engine and process classes), which can't be
-// had here: a plain managed download over HTTP on a worker thread that raises the interop's events.
+// had here: a plain managed download over HTTP(S) on a worker thread that raises the interop's events
+// and, with IntegrityMethod MD5HttpHeader, checks the download against the server's Content-MD5.
 namespace DorneRio
 {
   using System;
   using System.IO;
   using System.Net;
+  using System.Security.Cryptography;
   using System.Threading;
 
   public enum DownloadMethodEnum
@@ -24,7 +26,7 @@ namespace DorneRio
 
     public CFileTransferProcess DownloadFrom(string url, string localPath)
     {
-      return new CFileTransferProcess(url, localPath, UseIEProxy);
+      return new CFileTransferProcess(url, localPath, UseIEProxy, this);
     }
   }
 
@@ -33,6 +35,7 @@ namespace DorneRio
     private readonly string url;
     private readonly string localPath;
     private readonly bool useIEProxy;
+    private readonly CFileTransferEngineClass engine;
     private readonly ManualResetEvent running = new ManualResetEvent(true);
     private readonly object raising = new object();
     private volatile bool stopped;
@@ -53,11 +56,12 @@ namespace DorneRio
     public long TotalBytes { get; private set; }
     public string LastError { get; private set; }
 
-    internal CFileTransferProcess(string url, string localPath, bool useIEProxy)
+    internal CFileTransferProcess(string url, string localPath, bool useIEProxy, CFileTransferEngineClass engine)
     {
       this.url = url;
       this.localPath = localPath;
       this.useIEProxy = useIEProxy;
+      this.engine = engine;
     }
 
     public void Start()
@@ -115,8 +119,9 @@ namespace DorneRio
           LastError = ex.Message;
           Raise(() => OnMessage?.Invoke(this, "Attempt " + attempt + " failed: " + ex.Message));
           WebException wex = ex as WebException;
-          // A server that answers with an error status is not asked again; a broken connection is.
-          if (attempt >= Attempts || (wex != null && wex.Status == WebExceptionStatus.ProtocolError))
+          // A server that answers with an error status, or with data that fails the integrity check, is
+          // not asked again; a broken connection is.
+          if (attempt >= Attempts || (wex != null && wex.Status == WebExceptionStatus.ProtocolError) || ex is InvalidDataException)
             break;
           Thread.Sleep(PauseTime);
           if (!Autoresume)
@@ -138,6 +143,7 @@ namespace DorneRio
       Raise(() => OnMessage?.Invoke(this, "Connecting to " + url));
       using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
       using (Stream input = response.GetResponseStream())
+      using (MD5 md5 = MD5.Create())
       {
         bool resumed = response.StatusCode == HttpStatusCode.PartialContent;
         if (!resumed)
@@ -153,10 +159,15 @@ namespace DorneRio
             if (stopped)
               return false;
             output.Write(buffer, 0, n);
+            md5.TransformBlock(buffer, 0, n, null, 0);
             TransmitedBytes += n;
             Raise(() => OnProgress?.Invoke(this));
           }
         }
+        // MD5HttpHeader: the body must match the base64 MD5 in the response's Content-MD5 header.
+        md5.TransformFinalBlock(new byte[0], 0, 0);
+        if (engine.IntegrityMethod == IntegrityMethodEnum.MD5HttpHeader && response.Headers["Content-MD5"] != Convert.ToBase64String(md5.Hash))
+          throw new InvalidDataException("The download does not match the Content-MD5 the server sent");
       }
       Raise(() => OnMessage?.Invoke(this, "Downloaded " + TransmitedBytes + " bytes to " + localPath));
       return true;

@@ -66,11 +66,20 @@ namespace Taltebex.Tests
             NewUpdater("OtherProduct", "2.0.0.0");
             File.Delete(SettingsFile);
             Assert.Equal(new[] { "TestProduct", "OtherProduct" }, BBInfo().Elements("App").Select(a => (string)a.Attribute("name")));
+
+            // A truncated settings file is read in vain, but closed again, so the next write replaces it.
+            File.WriteAllBytes(SettingsFile, new byte[] { 1, 2 });
+            NewUpdater("ThirdProduct", "3.0.0.0");
+            Assert.True(new FileInfo(SettingsFile).Length > 2);
         }
 
         [Fact]
         public void SetStatsInfo_PutsTheTrackingXmlUnderTheProduct()
         {
+            // Before any product info is stored there is nothing to put the tracking under.
+            new Updater().SetStatsInfo("TestProduct", "<Stats runs=\"2\" />");
+            Assert.Equal("", Updater.ReadCookie(Utils.strCookieHost, "BBInfo"));
+
             Updater updater = NewUpdater("TestProduct", "1.0.0.0");
             updater.SetStatsInfo("TestProduct", "<Stats runs=\"3\" />");
             updater.SetStatsInfo("TestProduct", "<Stats runs=\"4\" />");
@@ -99,6 +108,10 @@ namespace Taltebex.Tests
                 Assert.False(updater.CheckForUpdateAvailable(ref newVersion, "3.0.0.0", "Prod", ""));
                 Assert.Equal("", newVersion);
             }
+            // With no server to ask, the caller learns that the check failed, not that nothing is newer.
+            Updater.strURLForUpdate = "http://127.0.0.1:" + Files.FreePort() + "/Updates.asmx";
+            string none = "";
+            Assert.ThrowsAny<System.Net.WebException>(() => NewUpdater("Prod", "1.0.0.0").CheckForUpdateAvailable(ref none, "1.0.0.0", "Prod", ""));
         }
 
         [Fact]
