@@ -58,15 +58,18 @@ namespace WelsaRel
             }
             else
             {
-                // If the XML lists more pages than the document has, indexing past the array end
-                // throws.
+                // Entries for pages the document no longer has (deleted after the XML was saved) are
+                // left out.
                 float[] arFonts = new float[qpdf.PageCount()];
                 int k = 0;
                 float tmpValue = 0;
                 foreach (XElement ctrl in ControlsList)
                 {
+                    if (k >= arFonts.Length)
+                        break;
                     tmpValue = 0.0f;
-                    if (float.TryParse(ctrl.Attribute("PageFontSize").Value, out tmpValue))
+                    // The XML holds sizes in the invariant format, whatever the culture.
+                    if (float.TryParse(ctrl.Attribute("PageFontSize").Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out tmpValue))
                     {
                         arFonts[k] = tmpValue;
                     }

@@ -67,7 +67,7 @@ namespace WelsaRel
 
         protected override void OnPaint(PaintEventArgs pe)
         {
-            // Both GDI objects are created on every paint and are not disposed here.
+            // Both GDI objects are created on every paint and disposed once it is drawn.
             SolidBrush brush1 = new SolidBrush(SystemColors.Info);
             Pen pen1 = new Pen(Color.Black, 2.0f);
 
@@ -81,6 +81,8 @@ namespace WelsaRel
                 pe.Graphics.DrawLine(pen1, 0, 0, this.Size.Width, this.Size.Height);
                 pe.Graphics.DrawLine(pen1, 0, this.Size.Height, this.Size.Width, 0);
             }
+            brush1.Dispose();
+            pen1.Dispose();
 
             base.OnPaint(pe);
         }

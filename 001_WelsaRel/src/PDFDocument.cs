@@ -926,6 +926,12 @@ namespace WelsaRel {
       void TemplateEvents(Control control) {
          LogSys.LogInfo(LogPrefix + "TemplateEvents() start");
 
+         // Each page render comes here again, so the handlers are taken off before they are added.
+         control.MouseEnter -= new EventHandler(control_MouseEnter);
+         control.MouseLeave -= new EventHandler(control_MouseLeave);
+         control.MouseDown -= new MouseEventHandler(control_MouseDown);
+         control.MouseMove -= new MouseEventHandler(control_MouseMove);
+         control.MouseUp -= new MouseEventHandler(control_MouseUp);
          control.MouseEnter += new EventHandler(control_MouseEnter);
          control.MouseLeave += new EventHandler(control_MouseLeave);
          control.MouseDown += new MouseEventHandler(control_MouseDown);
@@ -1211,6 +1217,9 @@ namespace WelsaRel {
 
             int startY = 0;
             int startX = 0;
+            // Where the bottom and right scans stop; an edge is present only where one is found.
+            int endY = 0;
+            int endX = 0;
 
             //TopLoop
             if(realPos.Y <= maxHeight)
@@ -1229,10 +1238,10 @@ namespace WelsaRel {
 
             //BottomLoop
             if(realPos.Y >= globalBitmap.Height - maxHeight)
-               endBottomY = globalBitmap.Height;
+               endY = globalBitmap.Height;
             else
-               endBottomY = realPos.Y + maxHeight;
-            for(int i = realPos.Y + 1; i < endBottomY; i++) {
+               endY = realPos.Y + maxHeight;
+            for(int i = realPos.Y + 1; i < endY; i++) {
                Color temp = globalBitmap.GetPixel(realPos.X, i);
                if(temp != curColor) {
                   endBottomY = i;
@@ -1259,10 +1268,10 @@ namespace WelsaRel {
 
             //RightLoop
             if(realPos.X >= globalBitmap.Width - maxWidth)
-               endRightX = globalBitmap.Width;
+               endX = globalBitmap.Width;
             else
-               endRightX = realPos.X + maxWidth;
-            for(int i = realPos.X + 1; i < endRightX; i++) {
+               endX = realPos.X + maxWidth;
+            for(int i = realPos.X + 1; i < endX; i++) {
                Color temp = globalBitmap.GetPixel(i, realPos.Y);
                if(temp != curColor) {
                   endRightX = i;
@@ -1542,6 +1551,8 @@ namespace WelsaRel {
                   isRightPresent = false;
 
                int startY = 0, startX = 0;
+               // Where the bottom and right scans stop; an edge is present only where one is found.
+               int endY = 0, endX = 0;
                int k = 0;
 
                //TopLoop
@@ -1565,10 +1576,10 @@ namespace WelsaRel {
 
                //BottomLoop
                if(i >= globalBitmap.Height - maxHeight)
-                  endBottomY = globalBitmap.Height;
+                  endY = globalBitmap.Height;
                else
-                  endBottomY = i + maxHeight;
-               for(k = i + 1; k < endBottomY; k++) {
+                  endY = i + maxHeight;
+               for(k = i + 1; k < endY; k++) {
                   Color curColorTest = globalBitmap.GetPixel(j, k);
                   if(curColorTest != startColor) {
                      endBottomY = k;
@@ -1603,10 +1614,10 @@ namespace WelsaRel {
 
                //RightLoop
                if(j >= globalBitmap.Width - maxWidth)
-                  endRightX = globalBitmap.Width;
+                  endX = globalBitmap.Width;
                else
-                  endRightX = j + maxWidth;
-               for(k = j + 1; k < endRightX; k++) {
+                  endX = j + maxWidth;
+               for(k = j + 1; k < endX; k++) {
                   Color curColorTest = globalBitmap.GetPixel(k, i);
                   if(curColorTest != startColor) {
                      endRightX = k;

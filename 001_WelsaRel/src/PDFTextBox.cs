@@ -269,7 +269,7 @@ namespace WelsaRel
                 //Get font line height 
                 float iLineHeight = Font.FontFamily.GetEmHeight(FontStyle.Regular);
                 //Calculate width of the line of the inserted font in pixels according to Gdi methods
-                float iLineSpacingPx = (Font.Size * iLinespacing / iLineHeight);
+                float iLineSpacingPx = (Font.Size * iLinespacing / iLineHeight) * g.DpiY / 72;
 
                 //Autoscale metod 
                 int iTextTopMargin = 0;
@@ -467,8 +467,14 @@ namespace WelsaRel
         {
             LogSys.LogInfo(LogPrefix + "SetEditView() start");
             Visible = true;
+            // The preview label, if any, goes away with the preview.
+            if (previewControl != null)
+                previewControl.Dispose();
+            previewControl = null;
             LogSys.LogInfo(LogPrefix + "SetEditView() end");
         }
+
+        private Label previewControl;
 
         /// <summary>
         /// Creates preview element (it is simple label) with the same parameters. 
@@ -480,8 +486,10 @@ namespace WelsaRel
             //Disable visibility
             Visible = false;
             // A Label with the same bounds, font, text and alignment is added to the parent; the
-            // text box itself is hidden.
-            Label previewControl = new Label();
+            // text box itself is hidden. It replaces the label of an earlier preview.
+            if (previewControl != null)
+                previewControl.Dispose();
+            previewControl = new Label();
             //Copy necessary parameters
             previewControl.Left = Left;
             previewControl.BackColor = Color.Transparent;
@@ -546,7 +554,6 @@ namespace WelsaRel
                     break;
             }
 
-            // A new label is added on every call.
             Parent.Controls.Add(previewControl);
             LogSys.LogInfo(LogPrefix + "SetPreviewView() end");
         }
@@ -614,7 +621,8 @@ namespace WelsaRel
                 NonScaledSize = new Size(iValue2, iValue);
             }
 
-            if (float.TryParse(ctrl.Attribute("FontSize").Value, out singleValue))
+            // The XML holds the size in the invariant format, whatever the culture.
+            if (float.TryParse(ctrl.Attribute("FontSize").Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out singleValue))
             {
                 // SetFontSize also realigns the text and resets the mode from DefaultMultiline.
                 SetFontSize(singleValue);
@@ -637,9 +645,7 @@ namespace WelsaRel
         {
             LogSys.LogInfo(LogPrefix + "BuildControlXML() start");
 
-            // The Original* attributes are written from the current location and size, not from
-            // OriginalPos or OriginalSize, so saving then loading copies the zoomed bounds into
-            // those properties.
+            // The Original* attributes hold OriginalPos and OriginalSize, unscaled like NonScaled*.
             var ctrlXML = new XElement(GetType().ToString(),
                 new XAttribute("Name", Name),
                 new XAttribute("PageNumber", PageNumber),
@@ -650,10 +656,10 @@ namespace WelsaRel
                 new XAttribute("Height", Height),
                 new XAttribute("Width", Width),
 
-                new XAttribute("OriginalTop", this.Location.Y),
-                new XAttribute("OriginalLeft", this.Location.X),
-                new XAttribute("OriginalHeight", this.Height),
-                new XAttribute("OriginalWidth", this.Width),
+                new XAttribute("OriginalTop", OriginalPos.Y),
+                new XAttribute("OriginalLeft", OriginalPos.X),
+                new XAttribute("OriginalHeight", OriginalSize.Height),
+                new XAttribute("OriginalWidth", OriginalSize.Width),
 
                 new XAttribute("NonScaledTop", NonScaledPos.Y),
                 new XAttribute("NonScaledLeft", NonScaledPos.X),
@@ -818,7 +824,7 @@ namespace WelsaRel
             }
 
             //Adaptation for wide lines
-            while ((Multiline) && (Lines.Count() !=0 ) && (Lines.Max((line) => g.MeasureString(line, new Font(fnt.FontFamily, emSize, fnt.Style, GraphicsUnit.Pixel)).Width) > Width / ZoomFactor))
+            while ((Multiline) && (Lines.Count() !=0 ) && (Lines.Max((line) => { using (Font trial = new Font(fnt.FontFamily, emSize, fnt.Style, GraphicsUnit.Pixel)) return g.MeasureString(line, trial).Width; }) > Width / ZoomFactor))
             {
                 emSize /= 1.05f;
             } 

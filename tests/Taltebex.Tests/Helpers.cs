@@ -89,8 +89,8 @@ namespace Taltebex.Tests
             return dir;
         }
 
-        /// <summary>An A4 form: per page, two boxes for text and one small square for a check box.</summary>
-        public static string FormPdf(int pages = 1)
+        /// <summary>An A4 form: per page, two boxes for text and one small square for a check box; fieldsXml is stored as its fields.</summary>
+        public static string FormPdf(int pages = 1, string fieldsXml = null)
         {
             string path = Path.Combine(TempDir(), "form.pdf");
             using (PdfDocument doc = new PdfDocument())
@@ -107,6 +107,8 @@ namespace Taltebex.Tests
                         g.DrawRectangle(pen, 120, 172, 14, 14);
                     }
                 }
+                if (fieldsXml != null)
+                    doc.Info.Elements.SetString("/WelsaRel", fieldsXml);
                 doc.Save(path);
             }
             return path;

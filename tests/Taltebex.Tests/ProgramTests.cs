@@ -144,8 +144,18 @@ namespace Taltebex.Tests
             Main main = Start();
             PDFDocument doc = OpenPlain(main, Files.FormPdf());
             Item<ToolStripButton>(main, "toolLookForControlsUnderMouse").PerformClick();
-            // Inside the second box: 150-dpi pixels of (200 pt, 128 pt), scaled to the screen.
+            Item<ToolStripMenuItem>(main, "toolStripMenuItemfitHeight").PerformClick();
             float scale = (float)doc.pbPDFImage.ClientSize.Width / doc.pbPDFImage.Image.Width;
+            // Near the foot of the page, with nothing below, nothing is suggested and no error comes up.
+            using (Ui.Answer(DialogResult.OK))
+            {
+                Cursor.Position = doc.pbPDFImage.PointToScreen(new Point((int)(300 / 72f * 150 * scale), (int)(832 / 72f * 150 * scale)));
+                DateTime until = DateTime.Now.AddSeconds(1);
+                Ui.WaitFor(() => DateTime.Now > until);
+            }
+            Assert.Empty(Ui.Seen);
+            Assert.Equal(Rectangle.Empty, Priv.Get<Rectangle>(doc, "currentSuggestedRect"));
+            // Inside the second box: 150-dpi pixels of (200 pt, 128 pt), scaled to the screen.
             Cursor.Position = doc.pbPDFImage.PointToScreen(new Point((int)(200 / 72f * 150 * scale), (int)(128 / 72f * 150 * scale)));
             Ui.WaitFor(() => Priv.Get<Rectangle>(doc, "currentSuggestedRect") != Rectangle.Empty, 10);
 
@@ -351,12 +361,24 @@ namespace Taltebex.Tests
         {
             Main main = Start();
             PDFDocument doc = OpenPlain(main, Files.FormPdf(2));
+            Item<ToolStripButton>(main, "toolAddBox").PerformClick();
             Priv.Call(main, "Main_KeyUp", main, new KeyEventArgs(Keys.Next));
             Assert.Equal(2, doc.CurrentPage);
             Priv.Call(main, "Main_KeyUp", main, new KeyEventArgs(Keys.Next));
             Assert.Equal(2, doc.CurrentPage);
             Item<ToolStripButton>(main, "toolStripButtonPageUp").PerformClick();
             Assert.Equal(1, doc.CurrentPage);
+            // Page 1 was rendered again with its field, which still has each mouse handler once.
+            Assert.Equal(1, Handlers((Control)doc.ca.listControls.Single(), "MouseDown", "control_MouseDown"));
+        }
+
+        /// <summary>How often a method handles an event of a control; Mono keeps each event under a static key named after it.</summary>
+        private static int Handlers(Control control, string eventName, string method)
+        {
+            object key = typeof(Control).GetField(eventName + "Event", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Delegate handlers = ((System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component)
+                .GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control))[key];
+            return handlers == null ? 0 : handlers.GetInvocationList().Count(h => h.Method.Name == method);
         }
 
         [Fact]
@@ -366,6 +388,9 @@ namespace Taltebex.Tests
             PDFDocument doc = OpenDetected(main);
             First<PDFTextBox>(doc).Text = "Hello Saved";
             First<PDFCheckBox>(doc).Checked = true;
+            // Saved while zoomed: the field's original place is kept unscaled.
+            Item<ToolStripMenuItem>(main, "toolStripMenuItem50").PerformClick();
+            Point original = First<PDFTextBox>(doc).OriginalPos;
             string saved = Path.Combine(Files.TempDir(), "filled.pdf");
             File.Copy(doc.strPDFPath, saved);
             doc.strPDFPath = saved;
@@ -376,12 +401,36 @@ namespace Taltebex.Tests
             Main again = Start();
             PDFDocument reopened = Open(again, saved);
             Assert.Equal("Hello Saved", First<PDFTextBox>(reopened).Text);
+            Assert.Equal(original, First<PDFTextBox>(reopened).OriginalPos);
             Assert.True(First<PDFCheckBox>(reopened).Checked);
             Assert.Equal(3, reopened.ca.listControls.Count);
             // The drawn text layer is taken off again while the fields are edited.
             QuickPDFAX0714.PDFLibrary pdf = Priv.Get<QuickPDFAX0714.PDFLibrary>(reopened, "qp");
             pdf.SelectPage(1);
             Assert.Equal(1, pdf.LayerCount());
+        }
+
+        [Fact]
+        public void StoredFields_ComeBack_WhenTheXmlListsDeletedPages_AndInACommaCulture()
+        {
+            // Saved from two pages, one deleted since; sizes as the XML writes them, read in German.
+            string xml = "<WelsaRel><Pages><Page1 PageFontSize=\"12.5\" /><Page2 PageFontSize=\"16\" /></Pages>" +
+                "<WelsaRel.PDFTextBox Name=\"a\" PageNumber=\"1\" Multiline=\"false\" Top=\"63\" Left=\"114\" Height=\"22\" Width=\"239\" OriginalTop=\"138\" OriginalLeft=\"250\" " +
+                "OriginalHeight=\"48\" OriginalWidth=\"521\" NonScaledTop=\"138\" NonScaledLeft=\"250\" NonScaledHeight=\"48\" NonScaledWidth=\"521\" Locked=\"false\" FontSize=\"12.5\" Text=\"Kept\" /></WelsaRel>";
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                PDFDocument doc = OpenPlain(Start(), Files.FormPdf(1, xml));
+                Assert.Equal(new[] { 12.5f }, doc.PagesDefaultFontSize);
+                PDFTextBox box = doc.ca.listControls.OfType<PDFTextBox>().Single();
+                Assert.Equal("Kept", box.Text);
+                Assert.Equal(12.5f, box.Font.SizeInPoints);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
