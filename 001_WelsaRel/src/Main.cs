@@ -586,12 +586,12 @@ namespace WelsaRel
                     LogSys.LogInfo(LogPrefix + "PrintRange.CurrentPage, StartPage is " + iStartPage.ToString() + ", FinishPage is " + iFinishPage.ToString());
                     break;
                 case PrintRange.SomePages:
-                    // A start page beyond the end of the document becomes 0. An end page beyond
-                    // the end is clamped to the last page, so for a 3-page document a range of 2
-                    // to 9 prints pages 2 to 3.
+                    // A start page beyond the end of the document becomes the first page. An end page
+                    // beyond the end is clamped to the last page, so for a 3-page document a range of
+                    // 2 to 9 prints pages 2 to 3.
                     if (dlgPrint.PrinterSettings.FromPage > PdfForm.PageCount)
                     {
-                        iStartPage = 0;
+                        iStartPage = 1;
                     }
                     else
                     {
@@ -629,7 +629,12 @@ namespace WelsaRel
             pd.PrintPage += new PrintPageEventHandler(pd_PrintPage);
 
             LogSys.LogInfo(LogPrefix + "Print started...");
+            // Pages are printed as rendered at 100 %, where the picture box has the page image's
+            // size, whatever the zoom on screen; that zoom comes back afterwards.
+            string strZoom = ZoomText;
+            toolStripComboBoxZoom.SelectedIndex = toolStripComboBoxZoom.FindStringExact("100%");
             pd.Print();
+            toolStripComboBoxZoom.SelectedIndex = toolStripComboBoxZoom.FindStringExact(strZoom);
             LogSys.LogInfo(LogPrefix + "OK");
 
             // Printing renders each printed page into the shared page image, so the page on screen
@@ -685,6 +690,8 @@ namespace WelsaRel
             // ratio. Mono's printer graphics report no visible clip; the page bounds stand in there.
             RectangleF printArea = ev.Graphics.VisibleClipBounds;
             ev.Graphics.DrawImage(bitmap, printArea.IsEmpty ? (RectangleF)ev.PageBounds : printArea);
+            bitmap.Dispose();
+            printDocument1.Dispose();
             LogSys.LogInfo(LogPrefix + "OK");
 
             // HasMorePages makes the PrintDocument raise this event again for the next page.
@@ -735,8 +742,9 @@ namespace WelsaRel
                     LogSys.LogInfo(LogPrefix + "GetDataPresent() returned true");
                     filename = (string[])e.Data.GetData(DataFormats.FileDrop);
                     // Every dropped file is loaded in turn, and each one replaces the previous
-                    // document, so only the last stays open. Unsaved changes are not checked
-                    // before loading.
+                    // document, so only the last stays open. Unsaved changes are offered for saving
+                    // first, and cancelling keeps the current document.
+                    if (!CheckAndSaveChanges(false)) return;
                     foreach (string fileName in filename)
                     {
                         LoadFile(fileName);
@@ -829,6 +837,7 @@ namespace WelsaRel
                         {
                             PdfForm.Close();
                             splitContainerMainWindow.Visible = false;
+                            SetAppHeader("");
                         }
                         return true;
 
@@ -838,6 +847,7 @@ namespace WelsaRel
                         {
                             PdfForm.Close();
                             splitContainerMainWindow.Visible = false;
+                            SetAppHeader("");
                         }
                         return true;
 
@@ -852,11 +862,10 @@ namespace WelsaRel
             {
                 PdfForm.Close();
                 splitContainerMainWindow.Visible = false;
+                // The title loses the file name only when the document is closed.
+                SetAppHeader("");
             }
 
-            // The title is reset only on the path where nothing was modified. The Yes and No
-            // branches return before this line.
-            SetAppHeader("");
             LogSys.LogInfo(LogPrefix + "CheckAndSaveChanges() end");
             return true;
         }
@@ -1919,6 +1928,7 @@ namespace WelsaRel
                 LogSys.SetEnableLogging(true);
             else
                 LogSys.SetEnableLogging(false);
+            UpdateLoggingMenu();
         }
 
         private void UpdateLoggingMenu()
@@ -1974,6 +1984,8 @@ namespace WelsaRel
                     if (MessageBox.Show(message, "New Version Available", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                     {
                         string strStartProgramPath = iUpdater.LaunchCheckForUpdate(strProductName);
+                        // An empty path means the update dialog was cancelled: there is nothing to start.
+                        if (strStartProgramPath == "") return;
 
                         System.Diagnostics.Process p = new System.Diagnostics.Process();
                         p.StartInfo.FileName = strStartProgramPath;
@@ -1999,6 +2011,7 @@ namespace WelsaRel
             catch (Exception ex2)
             {
                 LogSys.LogException(ex2);
+                MessageBox.Show(this, ex2.Message, "Check for Update", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             LogSys.LogInfo("checkForUpdateToolStripMenuItem_Click() end");
         }

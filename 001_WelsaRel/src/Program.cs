@@ -21,7 +21,8 @@ namespace WelsaRel
                 if (aItems[0].ToLower() == "/u")
                 {
                     // uninstall
-                    string p = aItems[1];
+                    // Without "=<product>" msiexec is given no product and says so itself.
+                    string p = aItems.Length > 1 ? aItems[1] : "";
                     string windir = Environment.GetFolderPath(Environment.SpecialFolder.System);
                     // Quotes are stripped from the product argument before it is wrapped in a
                     // single pair of quotes.

@@ -472,8 +472,9 @@ namespace Taltebex.Tests
             Main main = Start();
             PDFDocument doc = OpenDetected(main, 2);
             First<PDFCheckBox>(doc).Checked = true;
+            // Printed as shown: the page and its fields fill the sheet at any zoom.
             ToolStripComboBox zoom = Item<ToolStripComboBox>(main, "toolStripComboBoxZoom");
-            zoom.SelectedIndex = zoom.FindStringExact("100%");
+            zoom.SelectedIndex = zoom.FindStringExact("Fit Height");
             using (Ui.Answer(DialogResult.OK, f =>
             {
                 foreach (Button b in All(f).OfType<Button>())
@@ -486,6 +487,7 @@ namespace Taltebex.Tests
             {
                 Item<ToolStripMenuItem>(main, "printToolStripMenuItem").PerformClick();
             }
+            Assert.Equal("Fit Height", main.ZoomText);
             string printed = null;
             Ui.WaitFor(() => (printed = Directory.GetFiles(output).Except(before).FirstOrDefault(f => new FileInfo(f).Length > 0)) != null, 60);
             long size = -1;
@@ -530,12 +532,19 @@ namespace Taltebex.Tests
         {
             string path = Files.FormPdf();
             Main main = Start();
+            Action<string> drop = file => Priv.Call(main, "Main_DragDrop", main, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
             using (Ui.Answer(DialogResult.OK))
             {
-                Priv.Call(main, "Main_DragDrop", main, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                drop(path);
                 Ui.WaitFor(() => main.Enabled && !main.progress.Visible);
             }
-            Assert.Equal(3, Doc(main).ca.listControls.Count);
+            PDFDocument dropped = Doc(main);
+            Assert.Equal(3, dropped.ca.listControls.Count);
+            // The detected fields changed it: dropping another file offers to save first; Cancel keeps it.
+            using (Ui.Answer(DialogResult.Cancel))
+                drop(Files.FormPdf(2));
+            Assert.Contains(Ui.Seen, t => t.Contains("Do you want to save changes?"));
+            Assert.Same(dropped, Doc(main));
             using (Ui.Answer(DialogResult.No))
                 main.Close();
 
