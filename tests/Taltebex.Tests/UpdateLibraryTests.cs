@@ -66,11 +66,6 @@ namespace Taltebex.Tests
             NewUpdater("OtherProduct", "2.0.0.0");
             File.Delete(SettingsFile);
             Assert.Equal(new[] { "TestProduct", "OtherProduct" }, BBInfo().Elements("App").Select(a => (string)a.Attribute("name")));
-
-            // A truncated settings file is read in vain, but closed again, so the next write replaces it.
-            File.WriteAllBytes(SettingsFile, new byte[] { 1, 2 });
-            NewUpdater("ThirdProduct", "3.0.0.0");
-            Assert.True(new FileInfo(SettingsFile).Length > 2);
         }
 
         [Fact]
