@@ -742,7 +742,7 @@ namespace WelsaRel
             this.toolStripButtonAutoDetectAllFields.Size = new System.Drawing.Size(131, 22);
             this.toolStripButtonAutoDetectAllFields.Text = "Auto Detect All Fields";
             this.toolStripButtonAutoDetectAllFields.ToolTipText = "Automatically determine all fields on current page.";
-            this.toolStripButtonAutoDetectAllFields.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.toolStripButtonAutoDetectAllFields.Click += new System.EventHandler(this.toolStripButtonAutoDetectAllFields_Click);
             // 
             // toolLookForControlsUnderMouse
             // 

@@ -51,8 +51,7 @@ namespace WelsaRel
             get
             {
                 if (splitContainerMainWindow.Panel2.Controls.Count == 0) return null;
-                PDFDocument ret = splitContainerMainWindow.Panel2.Controls[0] as PDFDocument;
-                return ret;
+                return splitContainerMainWindow.Panel2.Controls[0] as PDFDocument;
             }
         }
 
@@ -657,12 +656,9 @@ namespace WelsaRel
             // Re-render page
             PdfForm.RenderPage(iCurentPrintedPage, true);
 
-            PrintDocument printDocument1 = new PrintDocument();
-            Bitmap bitmap;
-
             // The bitmap is copied from the rendered page image, and then the picture box,
             // including its child controls, is drawn onto it.
-            bitmap = new Bitmap(PdfForm.pbPDFImage.Image);
+            Bitmap bitmap = new Bitmap(PdfForm.pbPDFImage.Image);
 
             LogSys.LogInfo(LogPrefix + "DrawToBitmap() calling...");
             PdfForm.pbPDFImage.DrawToBitmap(bitmap, new Rectangle(0, 0, PdfForm.pbPDFImage.Image.Width, PdfForm.pbPDFImage.Image.Height));
@@ -691,7 +687,6 @@ namespace WelsaRel
             RectangleF printArea = ev.Graphics.VisibleClipBounds;
             ev.Graphics.DrawImage(bitmap, printArea.IsEmpty ? (RectangleF)ev.PageBounds : printArea);
             bitmap.Dispose();
-            printDocument1.Dispose();
             LogSys.LogInfo(LogPrefix + "OK");
 
             // HasMorePages makes the PrintDocument raise this event again for the next page.
@@ -716,9 +711,9 @@ namespace WelsaRel
         {
             LogSys.LogInfo(LogPrefix + "aboutToolStripMenuItem_Click() start");
 
-            About About = new About();
-            About.ShowDialog();
-            About.Dispose();
+            About about = new About();
+            about.ShowDialog();
+            about.Dispose();
 
             LogSys.LogInfo(LogPrefix + "aboutToolStripMenuItem_Click() end");
         }
@@ -733,19 +728,19 @@ namespace WelsaRel
         {
             LogSys.LogInfo(LogPrefix + "Main_DragDrop() start");
 
-            string[] filename = null;
+            string[] fileNames = null;
 
             try
             {
                 if (e.Data.GetDataPresent(DataFormats.FileDrop, false) == true)
                 {
                     LogSys.LogInfo(LogPrefix + "GetDataPresent() returned true");
-                    filename = (string[])e.Data.GetData(DataFormats.FileDrop);
+                    fileNames = (string[])e.Data.GetData(DataFormats.FileDrop);
                     // Every dropped file is loaded in turn, and each one replaces the previous
                     // document, so only the last stays open. Unsaved changes are offered for saving
                     // first, and cancelling keeps the current document.
                     if (!CheckAndSaveChanges(false)) return;
-                    foreach (string fileName in filename)
+                    foreach (string fileName in fileNames)
                     {
                         LoadFile(fileName);
                         mruMenu.AddFile(fileName);
@@ -882,7 +877,7 @@ namespace WelsaRel
 
     #endregion
 
-    #region 2009.03 UI work
+    #region Field-dependent toolbar state
 
         /// <summary>
         /// This function performs operations controlling activate button properties
@@ -1014,8 +1009,7 @@ namespace WelsaRel
         {
             LogSys.LogInfo(LogPrefix + "SetTypeByText(" + strItemName + ") start");
 
-            int modeIndex = -1;
-            modeIndex = toolStripComboBoxTextBoxTypeNew.FindString(strItemName);
+            int modeIndex = toolStripComboBoxTextBoxTypeNew.FindString(strItemName);
 
             // This uses the same guard as SelectType. FindString is a prefix match, so the first
             // item that starts with strItemName is selected, and nothing happens if there is no
@@ -1080,9 +1074,6 @@ namespace WelsaRel
             toolStripComboBoxFontSizeNew.BeginUpdate();
 
             toolStripComboBoxFontSizeNew.Items.Clear();
-            TextFont ign = new TextFont();
-            TextFont autoFonts = new TextFont();
-            autoFonts.Size = -1;
             foreach (TextFont i in PDFTextBox.GetPossibleFontSizes(textBox))
             {
                 toolStripComboBoxFontSizeNew.Items.Add(i);
@@ -1090,7 +1081,7 @@ namespace WelsaRel
 
             // PagesDefaultFontSize is indexed from zero while CurrentPage starts at 1, so page 1
             // reads element 0.
-            float originalFontSize = (PdfForm.PagesDefaultFontSize[PdfForm.CurrentPage - 1]);
+            float originalFontSize = PdfForm.PagesDefaultFontSize[PdfForm.CurrentPage - 1];
             // The combo only holds the sizes returned by GetPossibleFontSizes, so a stored size
             // that is not in that list is snapped to the nearest listed size. For example, with
             // sizes 10, 11, 12 a stored 11.4 gives 11, and 11.5 gives 11 as well, because a tie
@@ -1150,9 +1141,6 @@ namespace WelsaRel
             toolStripComboBoxFontSizeNew.BeginUpdate();
 
             toolStripComboBoxFontSizeNew.Items.Clear();
-            TextFont ign = new TextFont();
-            TextFont autoFonts = new TextFont();
-            autoFonts.Size = -1;
             foreach (TextFont i in PDFTextBox.GetPossibleFontSizes(textBox))
             {
                 toolStripComboBoxFontSizeNew.Items.Add(i);
@@ -1224,8 +1212,6 @@ namespace WelsaRel
             // The "Default" entry takes index 0, so every listed size sits at its list index + 1
             // in this combo.
             toolStripComboBoxFontSizeOfControlNew.Items.Add(ign);
-            TextFont autoFonts = new TextFont();
-            autoFonts.Size = -1;
             foreach (TextFont i in PDFTextBox.GetPossibleFontSizes(textBox))
             {
                 toolStripComboBoxFontSizeOfControlNew.Items.Add(i);
@@ -1419,8 +1405,7 @@ namespace WelsaRel
 
             if (PdfForm.SelectedControl is PDFTextBox)
             {
-                PDFTextBox selectedControl = null;
-                selectedControl = PdfForm.SelectedControl as PDFTextBox;
+                PDFTextBox selectedControl = PdfForm.SelectedControl as PDFTextBox;
 
                 int fontSize = 0;
                 string strFontSize = ((ToolStripComboBox)sender).Text;
@@ -1801,8 +1786,7 @@ namespace WelsaRel
                         int iSkip = -1;
                         foreach (IPDFControlInterface ia in CurrentPageControlCollection)
                         {
-                            IPDFControlInterface ia1 = ia;
-                            Control c = (ia1 as Control);
+                            Control c = ia as Control;
                             // The first lower TabIndex becomes the candidate. Later ones replace
                             // it only if they are closer to the selected one, so the nearest
                             // preceding control wins.
@@ -1840,8 +1824,7 @@ namespace WelsaRel
                         int iSkip = -1;
                         foreach (IPDFControlInterface ia in CurrentPageControlCollection)
                         {
-                            IPDFControlInterface ia1 = ia;
-                            Control c = (ia1 as Control);
+                            Control c = ia as Control;
                             if ((c.TabIndex > PdfForm.SelectedControl.TabIndex) && (iSkip == -1))
                             {
                                 currentBest = c;
@@ -1874,11 +1857,11 @@ namespace WelsaRel
             LogSys.LogInfo(LogPrefix + "Main_KeyUp() end");
         }
 
-    private void toolStripButton1_Click(object sender, EventArgs e)
+    private void toolStripButtonAutoDetectAllFields_Click(object sender, EventArgs e)
         {
             if (PdfForm == null) return;
 
-            LogSys.LogInfo(LogPrefix + "toolStripButton1_Click() start");
+            LogSys.LogInfo(LogPrefix + "toolStripButtonAutoDetectAllFields_Click() start");
             // Detection here runs on the UI thread for the current page only. Its results are
             // added as controls directly, not just to the list.
             autoDetectedControls.Clear();
@@ -1888,7 +1871,7 @@ namespace WelsaRel
             DoAddAutodetectedControls(false);
 
             MessageBox.Show(this, "Auto-detection complete!");
-            LogSys.LogInfo(LogPrefix + "toolStripButton1_Click() end");
+            LogSys.LogInfo(LogPrefix + "toolStripButtonAutoDetectAllFields_Click() end");
         }
 
         private void toolStripButtonPageUp_Click(object sender, EventArgs e)
@@ -1961,8 +1944,7 @@ namespace WelsaRel
 
                 Taltebex.CheckForUpdate.Updater iUpdater = new Taltebex.CheckForUpdate.Updater();
 
-                Taltebex.CheckForUpdate.ProductInfoStruct strProduct;
-                strProduct = new Taltebex.CheckForUpdate.ProductInfoStruct();
+                Taltebex.CheckForUpdate.ProductInfoStruct strProduct = new Taltebex.CheckForUpdate.ProductInfoStruct();
                 strProduct.strProductName = strProductName;
                 strProduct.strCurrentVersion = strCurrentVersion;
                 strProduct.strLicenceMode = "";
@@ -1977,7 +1959,7 @@ namespace WelsaRel
                 string strRet = "";
                 // A non-empty strRet is treated as a newer release, whatever the boolean result
                 // is.
-                bool bUpdateAvailable = iUpdater.CheckForUpdateAvailable(ref strRet, strProduct.strCurrentVersion, strProductName, "");
+                iUpdater.CheckForUpdateAvailable(ref strRet, strProduct.strCurrentVersion, strProductName, "");
                 if (strRet != "")
                 {
                     string message = String.Format("Your version is no longer supported. Please upgrade to {0} release.\r\n\r\nDo you want to update now?", strRet);
