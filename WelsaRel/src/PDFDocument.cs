@@ -161,8 +161,8 @@ namespace WelsaRel {
          }
       }
 
-      public bool DocumentWasModified { get => m; set => m = value; }
-      bool m = false;
+      public bool DocumentWasModified { get => documentWasModified; set => documentWasModified = value; }
+      bool documentWasModified = false;
 
       public string FileName {
          get {
@@ -275,10 +275,8 @@ namespace WelsaRel {
             }
             int doc = qp.NewDocument(); // Create new document.
 
-            TimeSpan ts1 = dateStart1.Subtract(DateTime.Now);
-            ts1 = ts1.Duration();
-            string s = "NewDocument - ";
-            Debug.WriteLine(s + ts1.ToString());
+            TimeSpan ts1 = dateStart1.Subtract(DateTime.Now).Duration();
+            Debug.WriteLine("NewDocument - " + ts1.ToString());
 
             dateStart1 = DateTime.Now;
 
@@ -288,10 +286,8 @@ namespace WelsaRel {
 
             ret = qp.NewPages(PageCount - 1);
 
-            TimeSpan ts15 = dateStart1.Subtract(DateTime.Now);
-            ts15 = ts15.Duration();
-            string s15 = "NewPages - ";
-            Debug.WriteLine(s15 + ts15.ToString());
+            TimeSpan ts15 = dateStart1.Subtract(DateTime.Now).Duration();
+            Debug.WriteLine("NewPages - " + ts15.ToString());
 
             dateStart1 = DateTime.Now;
 
@@ -301,12 +297,8 @@ namespace WelsaRel {
                ret = qp.SelectImage(ret);
                qp.DrawImage(0, 0, qp.PageWidth(), qp.PageHeight());
 
-               TimeSpan ts = dateStart1.Subtract(DateTime.Now);
-               ts = ts.Duration();
-               string s2 = "Page ";
-               string s3 = i.ToString();
-               string s4 = " - ";
-               Debug.WriteLine(s2 + s3 + s4 + ts.ToString());
+               TimeSpan ts = dateStart1.Subtract(DateTime.Now).Duration();
+               Debug.WriteLine("Page " + i.ToString() + " - " + ts.ToString());
 
                dateStart1 = DateTime.Now;
             }
@@ -385,23 +377,17 @@ namespace WelsaRel {
                "WelsaRel",
                ca.BuildXMLTemplate(PagesDefaultFontSize)
             );
-            TimeSpan ts2 = dateStart1.Subtract(DateTime.Now);
-            ts2 = ts2.Duration();
-            string s5 = "SetCustomInformation - ";
-            Debug.WriteLine(s5 + ts2.ToString());
+            TimeSpan ts2 = dateStart1.Subtract(DateTime.Now).Duration();
+            Debug.WriteLine("SetCustomInformation - " + ts2.ToString());
 
             dateStart1 = DateTime.Now;
             ret = qp.SaveToFile(FileName);
 
-            TimeSpan ts3 = dateStart1.Subtract(DateTime.Now);
-            ts3 = ts3.Duration();
-            string s6 = "Save to file - ";
-            Debug.WriteLine(s6 + ts3.ToString());
+            TimeSpan ts3 = dateStart1.Subtract(DateTime.Now).Duration();
+            Debug.WriteLine("Save to file - " + ts3.ToString());
 
-            TimeSpan ts4 = dateStart2.Subtract(DateTime.Now);
-            ts4 = ts4.Duration();
-            string s7 = "Total time - ";
-            Debug.WriteLine(s7 + ts4.ToString());
+            TimeSpan ts4 = dateStart2.Subtract(DateTime.Now).Duration();
+            Debug.WriteLine("Total time - " + ts4.ToString());
             DocumentWasModified = false;
             LogSys.LogInfo("SavePDFNew() end");
          }
@@ -516,15 +502,13 @@ namespace WelsaRel {
          pbPDFImage.Controls.Clear();
          pbPDFImage.Scale(ratio);
 
-         foreach(IPDFControlInterface currentControl in ca.listControls) {
-            IPDFControlInterface control = (IPDFControlInterface)currentControl;
+         foreach(IPDFControlInterface control in ca.listControls) {
             ScaleControl(control, ratio);
          }
 
          if(bShowFormControls) {
             IEnumerable<IPDFControlInterface> controls = ca.PageControlList(pageNumber);
-            foreach(IPDFControlInterface currentControl in controls) {
-               IPDFControlInterface control = (IPDFControlInterface)currentControl;
+            foreach(IPDFControlInterface control in controls) {
                TemplateEvents(control as Control);
                pbPDFImage.Controls.Add(control as Control);
 
@@ -579,12 +563,11 @@ namespace WelsaRel {
 
       public SizeF GetRatio(int percent, Size fullSize, Size curSize) {
          LogSys.LogInfo(LogPrefix + "GetRatio(" + percent.ToString() + ", " + fullSize.ToString() + ", " + curSize.ToString() + ") start");
-         SizeF m;
-         m = new SizeF(1, 1);
+         SizeF ratio = new SizeF(1, 1);
          float width = fullSize.Width * percent / 100;
-         m.Width = (float)(m.Height = width / curSize.Width);
-         LogSys.LogInfo(LogPrefix + "GetRatio(" + m.ToString() + ") end");
-         return m;
+         ratio.Width = ratio.Height = width / curSize.Width;
+         LogSys.LogInfo(LogPrefix + "GetRatio(" + ratio.ToString() + ") end");
+         return ratio;
       }
 
       public void RenderPage(int pageNumber) {
@@ -629,7 +612,7 @@ namespace WelsaRel {
          DocumentWasModified = false;
          Visible = true;
 
-         timer1.Start();
+         timerResizeHandles.Start();
 
          contextMenu = new ContextMenuStrip();
          contextMenu.ShowImageMargin = false;
@@ -640,24 +623,24 @@ namespace WelsaRel {
 
       void control_MouseEnter(object sender, EventArgs e) {
          LogSys.LogInfo(LogPrefix + "control_MouseEnter() start");
-         timer1.Stop();
+         timerResizeHandles.Stop();
          bMouseInsideControl = true;
          LogSys.LogInfo(LogPrefix + "control_MouseEnter() end");
       }
 
       void control_MouseLeave(object sender, EventArgs e) {
          LogSys.LogInfo(LogPrefix + "control_MouseLeave() start");
-         timer1.Start();
+         timerResizeHandles.Start();
          bMouseInsideControl = false;
          LogSys.LogInfo(LogPrefix + "control_MouseLeave() end");
       }
 
       void checkBox_MouseClick(object sender, EventArgs e) {
-         if(timer4.Enabled)
+         if(timerCheckBoxClick.Enabled)
             return;
 
          LogSys.LogInfo(LogPrefix + "checkBox_MouseClick() start");
-         timer4.Start();
+         timerCheckBoxClick.Start();
          SelectedControl = sender as Control;
 
          bMovingControl = false;
@@ -689,7 +672,6 @@ namespace WelsaRel {
             SelectedControl.BringToFront();
             pbPDFImage.Invalidate();
 
-            Control c = sender as Control;
             mouseX = (-e.X - SystemInformation.Border3DSize.Width);
             mouseY = (-e.Y - SystemInformation.Border3DSize.Width);
          } else if(e.Button == MouseButtons.Right) {
@@ -709,7 +691,7 @@ namespace WelsaRel {
          DocumentWasModified = true;
 
          if(SelectedControl != null) {
-            InvalidatePDFImageRectTemp(SelectedControl.Location, SelectedControl.Size, true);
+            InvalidatePDFImageRect(SelectedControl.Location, SelectedControl.Size, true);
             SelectedControl = null;
          }
          SetCorrectTabOrder();
@@ -732,11 +714,10 @@ namespace WelsaRel {
 
             DocumentWasModified = true;
 
-            Point newPos = new Point();
-            newPos = pbPDFImage.PointToClient(MousePosition);
+            Point newPos = pbPDFImage.PointToClient(MousePosition);
             newPos.Offset(mouseX, mouseY);
 
-            InvalidatePDFImageRectTemp(c.Location, c.Size, true);
+            InvalidatePDFImageRect(c.Location, c.Size, true);
             c.Location = newPos;
 
             UpdateNonScaledInfo(c as IPDFControlInterface);
@@ -784,8 +765,8 @@ namespace WelsaRel {
          LogSys.LogInfo(LogPrefix + "control_MouseUp() end");
       }
 
-      private void timer4_Tick(object sender, EventArgs e) {
-         timer4.Stop();
+      private void timerCheckBoxClick_Tick(object sender, EventArgs e) {
+         timerCheckBoxClick.Stop();
       }
 
       void DrawControlBorder(Graphics g, object sender) {
@@ -851,7 +832,7 @@ namespace WelsaRel {
                return;
             }
 
-            timer1.Stop();
+            timerResizeHandles.Stop();
 
             if(SelectedControl.Height < minHeight) {
                SelectedControl.Height = minHeight;
@@ -963,7 +944,7 @@ namespace WelsaRel {
 
       private void pbPDFImage_MouseUp(object sender, MouseEventArgs e) {
          LogSys.LogInfo(LogPrefix + "pbPDFImage_MouseUp() start");
-         timer1.Start();
+         timerResizeHandles.Start();
 
          if(bAddingControl && currentSuggestedRect != Rectangle.Empty && e.Button == MouseButtons.Left) {
             DoAddControl(CurrentPage, ref currentSuggestedRect, false);
@@ -1001,7 +982,7 @@ namespace WelsaRel {
                pdfTextBox.PageNumber = pageNumber;
 
                pdfTextBox.Name = Guid.NewGuid().ToString();
-               pdfTextBox.ZoomFactor = (float)((float)pbPDFImage.ClientSize.Height / (float)pbPDFImage.Image.Size.Height - 0.01);
+               pdfTextBox.ZoomFactor = (float)((float)pbPDFImage.ClientSize.Height / pbPDFImage.Image.Size.Height - 0.01);
                pdfTextBox.Top = GetScaledPosY(rect.Top);
                pdfTextBox.Left = GetScaledPosX(rect.Left);
                pdfTextBox.Height = GetScaledPosY(rect.Height);
@@ -1010,8 +991,8 @@ namespace WelsaRel {
                pdfTextBox.OriginalSize = rect.Size;
                pdfTextBox.SetFontSize(PagesDefaultFontSize[pageNumber - 1]);
 
-               ((IPDFControlInterface)pdfTextBox).NonScaledPos = rect.Location;
-               ((IPDFControlInterface)pdfTextBox).NonScaledSize = rect.Size;
+               pdfTextBox.NonScaledPos = rect.Location;
+               pdfTextBox.NonScaledSize = rect.Size;
                pdfTextBox.ReadOnly = false;
 
 
@@ -1055,8 +1036,8 @@ namespace WelsaRel {
                pdfChkBox.OriginalPos = rect.Location;
                pdfChkBox.OriginalSize = rect.Size;
 
-               ((IPDFControlInterface)pdfChkBox).NonScaledPos = rect.Location;
-               ((IPDFControlInterface)pdfChkBox).NonScaledSize = rect.Size;
+               pdfChkBox.NonScaledPos = rect.Location;
+               pdfChkBox.NonScaledSize = rect.Size;
                pdfChkBox.ReadOnly = false;
 
                TemplateEvents(pdfChkBox);
@@ -1080,7 +1061,7 @@ namespace WelsaRel {
 
       ControlTypes DetectControlType(Rectangle rect) {
          LogSys.LogInfo(LogPrefix + "DetectControlType() start");
-         float aspect = Math.Abs((float) rect.Height / (float) rect.Width - 1);
+         float aspect = Math.Abs((float) rect.Height / rect.Width - 1);
          if(rect.Height <= maxCheckBoxHeight && rect.Width <= maxCheckBoxWidth && aspect < 0.1) {
             LogSys.LogInfo(LogPrefix + "DetectControlType(CheckBox) end");
             return ControlTypes.CheckBox;
@@ -1090,7 +1071,7 @@ namespace WelsaRel {
          }
       }
 
-      private void timer1_Tick(object sender, EventArgs e) {
+      private void timerResizeHandles_Tick(object sender, EventArgs e) {
          if(SelectedControl != null) {
             Point cur = pbPDFImage.PointToClient(MousePosition);
 
@@ -1137,7 +1118,7 @@ namespace WelsaRel {
 
             bAddingControl = true;
 
-            timer2.Start();
+            timerSuggestControl.Start();
          } catch(Exception e) {
             MessageBox.Show(this, e.ToString());
             LogSys.LogException("AddControl", e);
@@ -1157,7 +1138,7 @@ namespace WelsaRel {
          }
       }
 
-      private void timer2_Tick(object sender, EventArgs e) {
+      private void timerSuggestControl_Tick(object sender, EventArgs e) {
 
          if(!main.toolLookForControlsUnderMouse.Checked) {
             return;
@@ -1234,7 +1215,7 @@ namespace WelsaRel {
                   break;
                }
             }
-            isTopPresent = (endTopY == -1) ? false : true;
+            isTopPresent = endTopY != -1;
 
             //BottomLoop
             if(realPos.Y >= globalBitmap.Height - maxHeight)
@@ -1249,7 +1230,7 @@ namespace WelsaRel {
                   break;
                }
             }
-            isBottomPresent = (endBottomY == -1) ? false : true;
+            isBottomPresent = endBottomY != -1;
 
             //LeftLoop
             if(realPos.X <= maxWidth)
@@ -1264,7 +1245,7 @@ namespace WelsaRel {
                   break;
                }
             }
-            isLeftPresent = (endLeftX == -1) ? false : true;
+            isLeftPresent = endLeftX != -1;
 
             //RightLoop
             if(realPos.X >= globalBitmap.Width - maxWidth)
@@ -1279,9 +1260,9 @@ namespace WelsaRel {
                   break;
                }
             }
-            isRightPresent = (endRightX == -1) ? false : true;
+            isRightPresent = endRightX != -1;
 
-            if(isTopPresent && isLeftPresent != false && isRightPresent != false && isBottomPresent) {
+            if(isTopPresent && isLeftPresent && isRightPresent && isBottomPresent) {
                Rectangle selectedRect = new Rectangle(endLeftX, endTopY, endRightX - endLeftX + 1, endBottomY - endTopY + 1);
 
                if(selectedRect.Height < minHeight || selectedRect.Width < minWidth) {
@@ -1298,10 +1279,10 @@ namespace WelsaRel {
                bool isBottomRectPresent = false;
 
                for(int i = selectedRect.X + 10; i < selectedRect.X + selectedRect.Width - 10; i++) {
-                  if(!isBottomRectPresent && globalBitmap.GetPixel(i, endTopY) != clrTop)
-                     isBottomRectPresent = true;
-                  if(!isTopRectPresent && globalBitmap.GetPixel(i, endBottomY) != clrBottom)
+                  if(!isTopRectPresent && globalBitmap.GetPixel(i, endTopY) != clrTop)
                      isTopRectPresent = true;
+                  if(!isBottomRectPresent && globalBitmap.GetPixel(i, endBottomY) != clrBottom)
+                     isBottomRectPresent = true;
                }
 
                for(int i = selectedRect.Y + 10; i < selectedRect.Y + selectedRect.Height - 10; i++) {
@@ -1336,8 +1317,7 @@ namespace WelsaRel {
                currentSuggestedRect = selectedRect;
 
                IEnumerable<IPDFControlInterface> controls = ca.PageControlList(CurrentPage);
-               foreach(IPDFControlInterface currentControl in controls) {
-                  IPDFControlInterface control = (IPDFControlInterface)currentControl;
+               foreach(IPDFControlInterface control in controls) {
                   Rectangle rect = new Rectangle(control.NonScaledPos, control.NonScaledSize);
                   rect.X += 5;
                   rect.Y += 5;
@@ -1351,25 +1331,25 @@ namespace WelsaRel {
                }
                pbPDFImage.Invalidate();
             } else if(isBottomPresent && endBottomY - realPos.Y < maxBotomLineBasedControlHeight && endBottomY - realPos.Y > minBotomLineBasedControlHeight) {
-               int startYPos = realPos.X;
-               int endYPos = realPos.X;
+               int startXPos = realPos.X;
+               int endXPos = realPos.X;
                int scannedRowPos;
 
-               for(startYPos = realPos.X; startYPos > 0; startYPos--) {
-                  Color curColorTest = globalBitmap.GetPixel(startYPos - 1, endBottomY);
+               for(startXPos = realPos.X; startXPos > 0; startXPos--) {
+                  Color curColorTest = globalBitmap.GetPixel(startXPos - 1, endBottomY);
 
                   if(curColorTest != clrBottom)
                      break;
                }
 
-               for(endYPos = realPos.X; endYPos < globalBitmap.Width; endYPos++) {
-                  Color curColorTest = globalBitmap.GetPixel(endYPos + 1, endBottomY);
+               for(endXPos = realPos.X; endXPos < globalBitmap.Width; endXPos++) {
+                  Color curColorTest = globalBitmap.GetPixel(endXPos + 1, endBottomY);
 
                   if(curColorTest != clrBottom)
                      break;
                }
 
-               if(endYPos - startYPos < minBotomLineLength) {
+               if(endXPos - startXPos < minBotomLineLength) {
                   if(currentSuggestedRect != Rectangle.Empty) {
                      pbPDFImage.Invalidate();
                   }
@@ -1402,17 +1382,16 @@ namespace WelsaRel {
                   pbPDFImage.Invalidate();
                }
                currentSuggestedRect = new Rectangle(
-                  startYPos,
+                  startXPos,
                   endBottomY - scannedRowPos,
 
-                  endYPos - startYPos + 1,
+                  endXPos - startXPos + 1,
                   scannedRowPos + 1
                );
 
                IEnumerable<IPDFControlInterface> controls = ca.PageControlList(CurrentPage);
 
-               foreach(IPDFControlInterface currentControl in controls) {
-                  IPDFControlInterface control = (IPDFControlInterface)currentControl;
+               foreach(IPDFControlInterface control in controls) {
                   Rectangle rect = new Rectangle(control.NonScaledPos, control.NonScaledSize);
                   if(rect.IntersectsWith(currentSuggestedRect)) {
                      pbPDFImage.Invalidate();
@@ -1432,7 +1411,7 @@ namespace WelsaRel {
          }
          catch(Exception ex) {
             MessageBox.Show(this, ex.ToString());
-            LogSys.LogException("timer2+Tick", ex);
+            LogSys.LogException("timerSuggestControl+Tick", ex);
          }
       }
 
@@ -1526,8 +1505,7 @@ namespace WelsaRel {
                IEnumerable<IPDFControlInterface> controls = ca.PageControlList(CurrentPage);
                breakOut = false;
 
-               foreach(IPDFControlInterface currentIPDFControl in controls) {
-                  IPDFControlInterface control = (IPDFControlInterface)currentIPDFControl;
+               foreach(IPDFControlInterface control in controls) {
                   Rectangle rect = new Rectangle(control.NonScaledPos, control.NonScaledSize);
                   if(rect.Contains(j, i)) {
                      breakOut = true;
@@ -1569,7 +1547,7 @@ namespace WelsaRel {
                   }
                }
 
-               isTopPresent = endTopY == -1 ? false : true;
+               isTopPresent = endTopY != -1;
 
                if(!isTopPresent)
                   continue;
@@ -1588,7 +1566,7 @@ namespace WelsaRel {
                   }
                }
 
-               isBottomPresent = endBottomY == -1 ? false : true;
+               isBottomPresent = endBottomY != -1;
 
                if(!isBottomPresent)
                   continue;
@@ -1607,7 +1585,7 @@ namespace WelsaRel {
                   }
                }
 
-               isLeftPresent = endLeftX == -1 ? false : true;
+               isLeftPresent = endLeftX != -1;
 
                if(!isLeftPresent)
                   continue;
@@ -1626,7 +1604,7 @@ namespace WelsaRel {
                   }
                }
 
-               isRightPresent = endRightX == -1 ? false : true;
+               isRightPresent = endRightX != -1;
 
                if(!isRightPresent)
                   continue;
@@ -1692,8 +1670,7 @@ namespace WelsaRel {
                   continue;
 
                breakOut = false;
-               foreach(IPDFControlInterface currentIPDFControl in controls) {
-                  IPDFControlInterface control = (IPDFControlInterface)currentIPDFControl;
+               foreach(IPDFControlInterface control in controls) {
                   Rectangle rect = new Rectangle(control.NonScaledPos, control.NonScaledSize);
 
                   rect.X += 5;
@@ -1711,8 +1688,8 @@ namespace WelsaRel {
                   continue;
 
                bool isTopRectPresent = false;
-               bool isLeftRectPresent = false;
-               bool isRightRectPresent = false;
+               bool isMidRectPresent = false;
+               bool isBottomRectPresent = false;
 
                int midY;
                int topY, bottomY;
@@ -1733,30 +1710,30 @@ namespace WelsaRel {
                   if(!isTopRectPresent && topY != -1 && globalBitmap.GetPixel(k, topY) != startColor) {
                      isTopRectPresent = true;
                   }
-                  if(!isLeftRectPresent && midY != -1 && globalBitmap.GetPixel(k, midY) != startColor) {
-                     isLeftRectPresent = true;
+                  if(!isMidRectPresent && midY != -1 && globalBitmap.GetPixel(k, midY) != startColor) {
+                     isMidRectPresent = true;
                   }
-                  if(!isRightRectPresent && bottomY != -1 && globalBitmap.GetPixel(k, bottomY) != startColor) {
-                     isRightRectPresent = true;
+                  if(!isBottomRectPresent && bottomY != -1 && globalBitmap.GetPixel(k, bottomY) != startColor) {
+                     isBottomRectPresent = true;
                   }
 
-                  if(isTopRectPresent && isLeftRectPresent && isRightRectPresent) {
+                  if(isTopRectPresent && isMidRectPresent && isBottomRectPresent) {
                      break;
                   }
 
-                  if(topY == -1 && bottomY == -1 && isLeftRectPresent) {
+                  if(topY == -1 && bottomY == -1 && isMidRectPresent) {
                      break;
                   }
                }
 
-               if(topY != -1 && isRightRectPresent) {
+               if(topY != -1 && isBottomRectPresent) {
                   if(Math.Abs(selectedRectangle.Height - selectedRectangle.Width) > 5)
                      continue;
                } else if(topY == -1) {
                   if(Math.Abs(selectedRectangle.Height - selectedRectangle.Width) > 5) {
-                     if(!isTopRectPresent || !isLeftRectPresent ||
-                        !isTopRectPresent || !isRightRectPresent ||
-                        !isLeftRectPresent || !isRightRectPresent
+                     if(!isTopRectPresent || !isMidRectPresent ||
+                        !isTopRectPresent || !isBottomRectPresent ||
+                        !isMidRectPresent || !isBottomRectPresent
                      )
                         continue;
                   }
@@ -1802,19 +1779,18 @@ namespace WelsaRel {
 
          consecutivePixelsCount = 0;
 
-         Bitmap tmpGlobalBitmap = null;
-         tmpGlobalBitmap = new Bitmap(imageCache[pageNumber - 1]);
+         Bitmap pageBitmap = new Bitmap(imageCache[pageNumber - 1]);
 
          if(maxHeight == 0) {
-            maxHeight = tmpGlobalBitmap.Height / 2;
-            maxWidth = tmpGlobalBitmap.Width;
+            maxHeight = pageBitmap.Height / 2;
+            maxWidth = pageBitmap.Width;
          }
 
-         BitmapData bmd = tmpGlobalBitmap.LockBits(new Rectangle(0, 0, tmpGlobalBitmap.Width, tmpGlobalBitmap.Height), ImageLockMode.ReadOnly, tmpGlobalBitmap.PixelFormat);
+         BitmapData bmd = pageBitmap.LockBits(new Rectangle(0, 0, pageBitmap.Width, pageBitmap.Height), ImageLockMode.ReadOnly, pageBitmap.PixelFormat);
 
          // The page is scanned along diagonals.
-         for(int y = offsetFromBorder - tmpGlobalBitmap.Width;
-            y < tmpGlobalBitmap.Height - offsetFromBorder;
+         for(int y = offsetFromBorder - pageBitmap.Width;
+            y < pageBitmap.Height - offsetFromBorder;
             y += rowScannedNumber
          ) {
             int i = Math.Max(y, columnScannedNumber);
@@ -1825,7 +1801,7 @@ namespace WelsaRel {
 
             consecutivePixelsCount = 0;
 
-            while(j < tmpGlobalBitmap.Width - columnScannedNumber && i < tmpGlobalBitmap.Height - offsetFromBorder)
+            while(j < pageBitmap.Width - columnScannedNumber && i < pageBitmap.Height - offsetFromBorder)
             {
                curPixelValue = GetGrayscaleBMDPixel(j, i, bmd);
 
@@ -1914,7 +1890,7 @@ namespace WelsaRel {
                            ushort bottomPixelValue = ushort.MaxValue;
                            scanX = j - borderOffset;
                            for(scanY = i + 1;
-                              scanY < tmpGlobalBitmap.Height - offsetFromBorder;
+                              scanY < pageBitmap.Height - offsetFromBorder;
                               scanY++
                            ) {
                               pixelValue = GetGrayscaleBMDPixel(scanX, scanY, bmd);
@@ -2062,8 +2038,8 @@ namespace WelsaRel {
                i++;
             }
          }
-         tmpGlobalBitmap.UnlockBits(bmd);
-         tmpGlobalBitmap.Dispose();
+         pageBitmap.UnlockBits(bmd);
+         pageBitmap.Dispose();
 
          LogSys.LogInfo(LogPrefix + "DetectAllFields() end");
       }
@@ -2106,9 +2082,9 @@ namespace WelsaRel {
          unsafe {
             byte* imagePointer1 = (byte*) bmd.Scan0 + (y * bmd.Stride);
 
-            val = (ushort) (*(imagePointer1 + (x * 4 + 2)) * 3
-               + *(imagePointer1 + (x * 4 + 1)) * 6
-               + *(imagePointer1 + (x * 4 + 0)));
+            val = (ushort) (*(imagePointer1 + (x * PixelSize + 2)) * 3
+               + *(imagePointer1 + (x * PixelSize + 1)) * 6
+               + *(imagePointer1 + (x * PixelSize + 0)));
          }
 
          return val;
@@ -2131,65 +2107,57 @@ namespace WelsaRel {
          if(diff < 400)
             return true;
 
-         return (float) (diff * 100) / (float) Math.Max(val1, val2) < thresholdRelative;
+         return (float) (diff * 100) / Math.Max(val1, val2) < thresholdRelative;
       }
 
       private const int maxCode = 2550;
-      private float mult = ((float)100 / maxCode);
+      private float mult = 100f / maxCode;
       private const int thresholdAbsolute = 20;
       private const int thresholdRelative = 8;
       private const int maxBorderWidth = 5;
 
       Point GetScaledPos(Point pos) {
          Point retPos = pos;
-         retPos.Y = (int) ((float) retPos.Y * ((float) pbPDFImage.ClientSize.Height / (float) pbPDFImage.Image.Size.Height));
-         retPos.X = (int) ((float) retPos.X * ((float) pbPDFImage.ClientSize.Width / (float) pbPDFImage.Image.Size.Width));
+         retPos.Y = (int) (retPos.Y * ((float) pbPDFImage.ClientSize.Height / pbPDFImage.Image.Size.Height));
+         retPos.X = (int) (retPos.X * ((float) pbPDFImage.ClientSize.Width / pbPDFImage.Image.Size.Width));
          return retPos;
       }
 
       Size GetScaledSize(Size pos) {
          Size retSize = pos;
-         retSize.Height = (int) ((float) retSize.Height * ((float) pbPDFImage.ClientSize.Height / (float) pbPDFImage.Image.Size.Height));
-         retSize.Width = (int) ((float) retSize.Width * ((float) pbPDFImage.ClientSize.Width / (float) pbPDFImage.Image.Size.Width));
+         retSize.Height = (int) (retSize.Height * ((float) pbPDFImage.ClientSize.Height / pbPDFImage.Image.Size.Height));
+         retSize.Width = (int) (retSize.Width * ((float) pbPDFImage.ClientSize.Width / pbPDFImage.Image.Size.Width));
          return retSize;
       }
 
       int GetScaledPosX(int X) {
-         int retX = X;
-         retX = (int) ((float) retX * ((float) pbPDFImage.ClientSize.Width / (float) pbPDFImage.Image.Size.Width));
-         return retX;
+         return (int) (X * ((float) pbPDFImage.ClientSize.Width / pbPDFImage.Image.Size.Width));
       }
 
       int GetScaledPosY(int Y) {
-         int retY = Y;
-         retY = (int) ((float) retY * ((float) pbPDFImage.ClientSize.Height / (float) pbPDFImage.Image.Size.Height));
-         return retY;
+         return (int) (Y * ((float) pbPDFImage.ClientSize.Height / pbPDFImage.Image.Size.Height));
       }
 
       Point GetRealPos(Point pos) {
          Point retPos = pos;
-         retPos.Y = (int) ((float) retPos.Y * ((float) pbPDFImage.Image.Size.Height / (float) pbPDFImage.ClientSize.Height));
-         retPos.X = (int) ((float) retPos.X * ((float) pbPDFImage.Image.Size.Width / (float) pbPDFImage.ClientSize.Width));
+         retPos.Y = (int) (retPos.Y * ((float) pbPDFImage.Image.Size.Height / pbPDFImage.ClientSize.Height));
+         retPos.X = (int) (retPos.X * ((float) pbPDFImage.Image.Size.Width / pbPDFImage.ClientSize.Width));
          return retPos;
       }
 
       Size GetRealSize(Size size) {
          Size retSize = size;
-         retSize.Height = (int) ((float) retSize.Height * ((float) pbPDFImage.Image.Size.Height / (float) pbPDFImage.ClientSize.Height));
-         retSize.Width = (int) ((float) retSize.Width * ((float) pbPDFImage.Image.Size.Width / (float) pbPDFImage.ClientSize.Width));
+         retSize.Height = (int) (retSize.Height * ((float) pbPDFImage.Image.Size.Height / pbPDFImage.ClientSize.Height));
+         retSize.Width = (int) (retSize.Width * ((float) pbPDFImage.Image.Size.Width / pbPDFImage.ClientSize.Width));
          return retSize;
       }
 
       int GetRealPosX(int X) {
-         int retX = X;
-         retX = (int) ((float) retX * ((float) pbPDFImage.Image.Size.Width / (float) pbPDFImage.ClientSize.Width));
-         return retX;
+         return (int) (X * ((float) pbPDFImage.Image.Size.Width / pbPDFImage.ClientSize.Width));
       }
 
       int GetRealPosY(int Y) {
-         int retY = Y;
-         retY = (int) ((float) retY * ((float) pbPDFImage.Image.Size.Height / (float) pbPDFImage.ClientSize.Height));
-         return retY;
+         return (int) (Y * ((float) pbPDFImage.Image.Size.Height / pbPDFImage.ClientSize.Height));
       }
 
       private void lbPages_KeyDown(object sender, KeyEventArgs e) {
@@ -2221,8 +2189,7 @@ namespace WelsaRel {
          IEnumerable<IPDFControlInterface> controls = ca.listControls;
 
          foreach(Control currControl in controls) {
-            int index;
-            index = baseYPos * currControl.Top + currControl.Left;
+            int index = baseYPos * currControl.Top + currControl.Left;
 
             if(index < 0) {
 
@@ -2235,7 +2202,7 @@ namespace WelsaRel {
          LogSys.LogInfo(LogPrefix + "SetCorrectTabOrder() end");
       }
 
-      public void SetFocusTemp(Control control) {
+      public void SetFocus(Control control) {
          LogSys.LogInfo(LogPrefix + "SetFocus() start");
 
          if(control == null)
@@ -2440,12 +2407,12 @@ namespace WelsaRel {
 
             toolStripMenuItem = new ToolStripMenuItem("Reset Size", null, new EventHandler(control_ContextMenuClicked));
             toolStripMenuItem.Tag = control;
-            toolStripMenuItem.Enabled = ((control as IPDFControlInterface).OriginalSize == control.Size) ? false : true;
+            toolStripMenuItem.Enabled = (control as IPDFControlInterface).OriginalSize != control.Size;
             contextMenu.Items.Add(toolStripMenuItem);
 
             toolStripMenuItem = new ToolStripMenuItem("Reset Position", null, new EventHandler(control_ContextMenuClicked));
             toolStripMenuItem.Tag = control;
-            toolStripMenuItem.Enabled = ((control as IPDFControlInterface).OriginalPos == control.Location) ? false : true;
+            toolStripMenuItem.Enabled = (control as IPDFControlInterface).OriginalPos != control.Location;
             contextMenu.Items.Add(toolStripMenuItem);
 
             contextMenu.Show(control, e.Location);
@@ -2475,10 +2442,10 @@ namespace WelsaRel {
             case "Check":
             case "Uncheck":
                PDFCheckBox pCb = toolStripItem.Tag as PDFCheckBox;
-               bool rr = pCb.ReadOnly;
+               bool wasReadOnly = pCb.ReadOnly;
                pCb.ReadOnly = false;
                pCb.Checked = !pCb.Checked;
-               pCb.ReadOnly = rr;
+               pCb.ReadOnly = wasReadOnly;
                pCb.Invalidate();
                break;
             case "Single Line":
@@ -2518,7 +2485,7 @@ namespace WelsaRel {
          Cursor = Cursors.Default;
          bAddingControl = false;
 
-         timer2.Stop();
+         timerSuggestControl.Stop();
 
          currentSuggestedRect = Rectangle.Empty;
 
@@ -2575,7 +2542,7 @@ namespace WelsaRel {
          LogSys.LogInfo(LogPrefix + "SetDefaultFontSize() end");
       }
 
-      public void InvalidatePDFImageRectTemp(Point location, Size size, bool bRedrawBorder) {
+      public void InvalidatePDFImageRect(Point location, Size size, bool bRedrawBorder) {
          LogSys.LogInfo(LogPrefix + "InvalidatePDFImageRect(" + location.ToString() + ", " + size.ToString() + ", " + bRedrawBorder.ToString() + ") start");
          Rectangle rect = new Rectangle(location, size);
          if(bRedrawBorder) {
@@ -2626,10 +2593,10 @@ namespace WelsaRel {
       }
 
       public PictureBox pbPDFImage;
-      private System.Windows.Forms.Timer timer1;
-      private System.Windows.Forms.Timer timer2;
+      private System.Windows.Forms.Timer timerResizeHandles;
+      private System.Windows.Forms.Timer timerSuggestControl;
       public Panel pnlPage;
-      private System.Windows.Forms.Timer timer4;
+      private System.Windows.Forms.Timer timerCheckBoxClick;
       private ImageList imageList1;
       private Panel mainPanel;
       private BackgroundWorker backgroundWorkerPageRenderThread;
@@ -2648,9 +2615,9 @@ namespace WelsaRel {
          this.imageList1 = new ImageList(this.components);
          this.pnlPage = new Panel();
          this.pbPDFImage = new PictureBox();
-         this.timer1 = new System.Windows.Forms.Timer(this.components);
-         this.timer2 = new System.Windows.Forms.Timer(this.components);
-         this.timer4 = new System.Windows.Forms.Timer(this.components);
+         this.timerResizeHandles = new System.Windows.Forms.Timer(this.components);
+         this.timerSuggestControl = new System.Windows.Forms.Timer(this.components);
+         this.timerCheckBoxClick = new System.Windows.Forms.Timer(this.components);
          this.mainPanel = new Panel();
          this.backgroundWorkerPageRenderThread = new BackgroundWorker();
          this.pnlPage.SuspendLayout();
@@ -2687,20 +2654,20 @@ namespace WelsaRel {
          this.pbPDFImage.Paint += new PaintEventHandler(this.pbPDFImage_Paint);
          this.pbPDFImage.MouseUp += new MouseEventHandler(this.pbPDFImage_MouseUp);
          //
-         // timer1
+         // timerResizeHandles
          //
-         this.timer1.Enabled = true;
-         this.timer1.Interval = 500;
-         this.timer1.Tick += new EventHandler(this.timer1_Tick);
+         this.timerResizeHandles.Enabled = true;
+         this.timerResizeHandles.Interval = 500;
+         this.timerResizeHandles.Tick += new EventHandler(this.timerResizeHandles_Tick);
          //
-         // timer2
+         // timerSuggestControl
          //
-         this.timer2.Tick += new EventHandler(this.timer2_Tick);
+         this.timerSuggestControl.Tick += new EventHandler(this.timerSuggestControl_Tick);
          //
-         // timer4
+         // timerCheckBoxClick
          //
-         this.timer4.Interval = 10;
-         this.timer4.Tick += new EventHandler(this.timer4_Tick);
+         this.timerCheckBoxClick.Interval = 10;
+         this.timerCheckBoxClick.Tick += new EventHandler(this.timerCheckBoxClick_Tick);
          //
          // mainPanel
          //
