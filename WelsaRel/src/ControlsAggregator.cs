@@ -165,11 +165,9 @@ namespace WelsaRel
             
             //save pages fonts size
             int i = 1;
-            float tmpfloat;
             foreach (float ft in PagesDefaultFontSizes)
             {
-                tmpfloat = (float)ft;
-                XElement page = new XElement("Page" + i, new XAttribute("PageFontSize", tmpfloat));
+                XElement page = new XElement("Page" + i, new XAttribute("PageFontSize", ft));
                 formpages.Add(page);
                 i++;
             }

@@ -113,7 +113,7 @@ namespace WelsaRel
         {
             int n = 0;
             int nx = 0;
-            bool zz = false;
+            bool bValue = false;
 
             this.Name = ctrl.Attribute("Name").Value;
             // Text is cleared first so it stays empty if any attribute read below throws before
@@ -145,9 +145,9 @@ namespace WelsaRel
                 this.Width = n;
             }
 
-            if(bool.TryParse(ctrl.Attribute("Checked").Value, out zz))
+            if(bool.TryParse(ctrl.Attribute("Checked").Value, out bValue))
             {
-                Checked = zz;
+                Checked = bValue;
             }
 
             // The two parts of a pair are only applied together; if either fails to parse, the

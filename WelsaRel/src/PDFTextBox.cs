@@ -220,7 +220,7 @@ namespace WelsaRel
             if (!bMultiline.HasValue)
             {
                 //Get height in normalized scale (independent from zoom)
-                int iHeight = (int)((double)Height / (double)ZoomFactor) - SystemInformation.Border3DSize.Height * 2;
+                int iHeight = (int)((double)Height / ZoomFactor) - SystemInformation.Border3DSize.Height * 2;
                 Graphics g = this.CreateGraphics();
                 float iSingleLineHeight = g.MeasureString("TEST", Font).Height;
                 g.Dispose();
@@ -250,7 +250,7 @@ namespace WelsaRel
             if (!Multiline)
             {
                 //Get height in normalized scale (independent from zoom)
-                int iHeight = (int)((double)Height / (double)ZoomFactor) - SystemInformation.Border3DSize.Height * 2;
+                int iHeight = (int)((double)Height / ZoomFactor) - SystemInformation.Border3DSize.Height * 2;
                 Graphics g = this.CreateGraphics();
 
                 string sText = base.Text;
@@ -564,7 +564,7 @@ namespace WelsaRel
 
             int iValue = 0;
             int iValue2 = 0;
-            bool bullValue = false;
+            bool bValue = false;
             float singleValue = 0;
 
             // Name, PageNumber, Multiline, the position and size attributes, FontSize and Text
@@ -576,9 +576,9 @@ namespace WelsaRel
                 PageNumber = iValue;
             }
 
-            if (bool.TryParse(ctrl.Attribute("Multiline").Value, out bullValue))
+            if (bool.TryParse(ctrl.Attribute("Multiline").Value, out bValue))
             {
-                Multiline = bullValue;
+                Multiline = bValue;
             }
 
             if (int.TryParse(ctrl.Attribute("Top").Value, out iValue))
@@ -628,9 +628,9 @@ namespace WelsaRel
                 SetFontSize(singleValue);
             }
 
-            if ((ctrl.Attribute("Locked") != null) && bool.TryParse(ctrl.Attribute("Locked").Value, out bullValue))
+            if ((ctrl.Attribute("Locked") != null) && bool.TryParse(ctrl.Attribute("Locked").Value, out bValue))
             {
-                Locked = bullValue;
+                Locked = bValue;
             }
 
             // Loaded fields open in edit mode, and the text is set last, after the mode, size and
