@@ -27,7 +27,7 @@ namespace DorneRio
     [DispId(13)]
     void FireComplete();
     [DispId(14)]
-    void FireMessage([In, MarshalAs(UnmanagedType.BStr)] string __MIDL_0020);
+    void FireMessage([In, MarshalAs(UnmanagedType.BStr)] string message);
     [DispId(0x13)]
     void FireConnected();
     [DispId(0x20)]

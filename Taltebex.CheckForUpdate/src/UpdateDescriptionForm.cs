@@ -8,7 +8,7 @@ namespace Taltebex.CheckForUpdate
 	{
 		public System.Windows.Forms.GroupBox groupBox1;
 		private System.Windows.Forms.Button btnClose;
-		public System.Windows.Forms.TextBox lblText;
+		public System.Windows.Forms.TextBox tbText;
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.GroupBox groupBox2;
 
@@ -48,7 +48,7 @@ namespace Taltebex.CheckForUpdate
 		private void InitializeComponent()
 		{
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.lblText = new System.Windows.Forms.TextBox();
+            this.tbText = new System.Windows.Forms.TextBox();
             this.btnClose = new System.Windows.Forms.Button();
             this.panel1 = new System.Windows.Forms.Panel();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
@@ -58,23 +58,23 @@ namespace Taltebex.CheckForUpdate
             // 
             // groupBox1
             // 
-            this.groupBox1.Controls.Add(this.lblText);
+            this.groupBox1.Controls.Add(this.tbText);
             this.groupBox1.Location = new System.Drawing.Point(12, 8);
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Size = new System.Drawing.Size(312, 96);
             this.groupBox1.TabIndex = 0;
             this.groupBox1.TabStop = false;
             // 
-            // lblText
+            // tbText
             // 
-            this.lblText.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.lblText.Location = new System.Drawing.Point(8, 18);
-            this.lblText.Multiline = true;
-            this.lblText.Name = "lblText";
-            this.lblText.ReadOnly = true;
-            this.lblText.Size = new System.Drawing.Size(296, 62);
-            this.lblText.TabIndex = 2;
-            this.lblText.Text = "textBox1";
+            this.tbText.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.tbText.Location = new System.Drawing.Point(8, 18);
+            this.tbText.Multiline = true;
+            this.tbText.Name = "tbText";
+            this.tbText.ReadOnly = true;
+            this.tbText.Size = new System.Drawing.Size(296, 62);
+            this.tbText.TabIndex = 2;
+            this.tbText.Text = "textBox1";
             // 
             // btnClose
             // 
@@ -125,7 +125,7 @@ namespace Taltebex.CheckForUpdate
 
 		private void UpdateDescriptionForm_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if (e.KeyChar == (char)27)
+			if (e.KeyChar == (char)Keys.Escape)
 			{
 				this.Close();
 			}		

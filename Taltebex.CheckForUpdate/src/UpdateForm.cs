@@ -175,7 +175,7 @@ namespace Taltebex.CheckForUpdate
 		{
 			using (UpdateDescriptionForm form = new UpdateDescriptionForm())
 			{
-				form.lblText.Text = ubdNewest.Description;
+				form.tbText.Text = ubdNewest.Description;
 				form.ShowDialog(this);
 			}
 		}

@@ -30,8 +30,7 @@ namespace Taltebex.CheckForUpdate
             UInt32 VolFlags = 0;
             StringBuilder FSName = new StringBuilder(256); // File System Name
             strDriveLetter += @":\";
-            long Ret;
-            Ret = GetVolumeInformation(strDriveLetter, VolLabel, (UInt32)VolLabel.Capacity, ref serialNumber,ref maxCompLength,
+            GetVolumeInformation(strDriveLetter, VolLabel, (UInt32)VolLabel.Capacity, ref serialNumber,ref maxCompLength,
                 ref VolFlags,FSName, (UInt32)FSName.Capacity);
             LogSys.LogInfo("GetVolumeSerial end");
             return Convert.ToString(serialNumber);
@@ -286,8 +285,7 @@ namespace Taltebex.CheckForUpdate
             {
                 LogSys.LogInfo("strCookieValue is \"\" ");
                 xmlDoc = new System.Xml.XmlDocument();
-                System.Xml.XmlDeclaration xmldecl;
-                xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "utf-8", null);
+                System.Xml.XmlDeclaration xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "utf-8", null);
 
                 System.Xml.XmlElement root = xmlDoc.DocumentElement;
                 xmlDoc.InsertBefore(xmldecl, root);
@@ -426,14 +424,12 @@ namespace Taltebex.CheckForUpdate
         {
             LogSys.LogInfo("GetDownloadID");
 
-            string strDownloadID = GetRegistryValue(strPathToRegistry, "DownloadId");
-            return strDownloadID;
+            return GetRegistryValue(strPathToRegistry, "DownloadId");
         }
 
         private string GetResellerID(string strPathToRegistry)
         {
-            string strResellerID = GetRegistryValue(strPathToRegistry, "ResellerId");
-            return strResellerID;
+            return GetRegistryValue(strPathToRegistry, "ResellerId");
         }
 
         public void SetStatsInfo(string strProductName, string strXmlTracking)
@@ -484,8 +480,7 @@ namespace Taltebex.CheckForUpdate
             LogSys.LogInfo("GetRegistryValue start");
             LogSys.LogInfo("strRegistryPath: " + strRegistryPath);
             LogSys.LogInfo("strParamName: " + strParamName);
-            RegistryKey rkSubkey = Registry.CurrentUser;
-            rkSubkey = rkSubkey.OpenSubKey(strRegistryPath);
+            RegistryKey rkSubkey = Registry.CurrentUser.OpenSubKey(strRegistryPath);
             if (rkSubkey == null)
             {
                 LogSys.LogInfo("GetRegistryValue end");
@@ -509,8 +504,7 @@ namespace Taltebex.CheckForUpdate
             LogSys.LogInfo("strRegistryPath: " + strRegistryPath);
             LogSys.LogInfo("strParamName: " + strParamName);
             LogSys.LogInfo("strSetValue: " + strSetValue);
-            RegistryKey rkSubkey = Registry.CurrentUser;
-            rkSubkey = rkSubkey.CreateSubKey(strRegistryPath);
+            RegistryKey rkSubkey = Registry.CurrentUser.CreateSubKey(strRegistryPath);
             rkSubkey.SetValue(strParamName, strSetValue);
 
             rkSubkey.Close();
@@ -535,8 +529,7 @@ namespace Taltebex.CheckForUpdate
                             BinaryReader br = new BinaryReader(fs);
 
                             int nLength = br.ReadInt32();
-                            char[] chBuff = new char[nLength];
-                            chBuff = br.ReadChars(nLength);
+                            char[] chBuff = br.ReadChars(nLength);
 
                             br.Close();
                             fs.Close();

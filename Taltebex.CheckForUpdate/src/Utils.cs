@@ -92,7 +92,7 @@ namespace Taltebex.CheckForUpdate
 		public static Taltebex.CheckForUpdate.BBUpdates.FileDetails[] CollectClientFilesInfo()
 		{
 			ArrayList listFilesDetails = new ArrayList();
-			string strFilePathClientFileList = Path.GetDirectoryName(Application.ExecutablePath) + (string)"\\fileslist.txt";
+			string strFilePathClientFileList = Path.GetDirectoryName(Application.ExecutablePath) + "\\fileslist.txt";
 			if (File.Exists(strFilePathClientFileList))
 			{
 				try
@@ -109,8 +109,7 @@ namespace Taltebex.CheckForUpdate
 								string result = DecodeSysFileName(szFileName);
 								if (result.Length > 0)
 								{
-									Taltebex.CheckForUpdate.BBUpdates.FileDetails tmpFileDetails;
-									tmpFileDetails = new Taltebex.CheckForUpdate.BBUpdates.FileDetails();
+									Taltebex.CheckForUpdate.BBUpdates.FileDetails tmpFileDetails = new Taltebex.CheckForUpdate.BBUpdates.FileDetails();
 									tmpFileDetails.FileName = szFileName;
 									tmpFileDetails.FileDetailsVer = 1;
 									if (File.Exists(result))
@@ -130,7 +129,7 @@ namespace Taltebex.CheckForUpdate
 												while (nBytes > 0)
 												{
 													for (int i = 0; i < nBytes; i++)
-														crc = ((crc << 8) | (crc >> 56)) ^ (byte)(buf[i]);
+														crc = ((crc << 8) | (crc >> 56)) ^ buf[i];
 													nBytes = stream1.Read(buf, 0, 1024);
 												}
 											}
@@ -168,8 +167,7 @@ namespace Taltebex.CheckForUpdate
 				System.LogSys.LogInfo("UpdateModule: file 'fileslist.xml' doesn't exist.");
 			}
 
-			Taltebex.CheckForUpdate.BBUpdates.FileDetails[] retFilesDetails;
-			retFilesDetails = new Taltebex.CheckForUpdate.BBUpdates.FileDetails[listFilesDetails.Count]; 
+			Taltebex.CheckForUpdate.BBUpdates.FileDetails[] retFilesDetails = new Taltebex.CheckForUpdate.BBUpdates.FileDetails[listFilesDetails.Count];
 			for (int i = 0; i < listFilesDetails.Count; i++)
 				retFilesDetails[i] = (Taltebex.CheckForUpdate.BBUpdates.FileDetails) listFilesDetails[i];
 			return retFilesDetails;
@@ -464,8 +462,7 @@ namespace Taltebex.CheckForUpdate
 		public static bool UnZipArchive(string strZipFileName, string strProductName, ref string strReturnedValue)
 		{
 			bool retResult = false;
-			string szTemp;
-			szTemp = Path.GetTempPath() + "~" + strProductName + "\\";
+			string szTemp = Path.GetTempPath() + "~" + strProductName + "\\";
 			if (Directory.Exists(szTemp))
 			{
 				Directory.Delete(szTemp,true);
@@ -491,9 +488,8 @@ namespace Taltebex.CheckForUpdate
 					retResult = true;
 				}
 			}
-			catch(System.Exception ex)
+			catch(System.Exception)
 			{
-				string exceptionMessage = ex.Message;
 			}
 			return retResult;
 		}
@@ -522,8 +518,7 @@ namespace Taltebex.CheckForUpdate
 			
 				if (utCurValue == UpdateTypes.FileList)
 				{
-					BBUpdates.FileDetails[] fileslist = {};
-					fileslist = CollectClientFilesInfo();
+					BBUpdates.FileDetails[] fileslist = CollectClientFilesInfo();
 					updDetails = bbUpdater.CheckForUpdate_FilesList(bbInfo, strProductName, strQuality, fileslist);
 				}
 				else
@@ -544,8 +539,7 @@ namespace Taltebex.CheckForUpdate
 						if((updDetails.RegistrationRequired)&& !bIsSilent)
 						{
 							System.LogSys.LogInfo("updDetails.RegistrationRequired is true");
-							BBUpdates.UserDetails userDetails;
-							userDetails = new BBUpdates.UserDetails();
+							BBUpdates.UserDetails userDetails = new BBUpdates.UserDetails();
 							HiddenRegistrationForm frm = new HiddenRegistrationForm();
 							if (frm.ShowDialog() == DialogResult.OK)
 							{
@@ -555,7 +549,7 @@ namespace Taltebex.CheckForUpdate
 								userDetails.Company = frm.tbCompany.Text;
 								userDetails.Password = frm.tbPass.Text;
 	
-								BBUpdates.Updates updRegUpdates = new BBUpdates. Updates();
+								BBUpdates.Updates updRegUpdates = new BBUpdates.Updates();
 								updRegUpdates.Credentials = System.Net.CredentialCache.DefaultCredentials;
 								#region Force registration
 								updRegUpdates.RegisterUser(EncodeXML(PrepareXML(strProductName)), userDetails);                  
@@ -593,10 +587,7 @@ namespace Taltebex.CheckForUpdate
 		public string DownloadUpdate(LocalUpdateDetails lud, FileTransferProcessEvents ftpeEvents, bool bIsSilent)
 		{
 			System.LogSys.LogInfo("DowloadUpdate start");
-			string strReturnedValue;
-			strReturnedValue = "";
-			System.Net.WebClient webClient = new WebClient();
-			webClient.Credentials = System.Net.CredentialCache.DefaultCredentials;
+			string strReturnedValue = "";
 			strTempPath_ForDownload = Path.GetTempPath();
 			if (!Directory.Exists(strTempPath_ForDownload))
 			{
@@ -657,7 +648,7 @@ namespace Taltebex.CheckForUpdate
 		// *****************************************************************************
 		private void SetSettings()
 		{
-			_process.BufferSize = UInt32.Parse("2048");
+			_process.BufferSize = 2048;
 			_process.Timeout = 10000;
 			_process.Autoresume = true;
 			_process.PauseTime = 1000;

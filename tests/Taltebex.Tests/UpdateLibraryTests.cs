@@ -126,7 +126,7 @@ namespace Taltebex.Tests
                     // The build's description is read first, in its own dialog, then the build is downloaded.
                     if (f is UpdateDescriptionForm)
                     {
-                        description = ((UpdateDescriptionForm)f).lblText.Text;
+                        description = ((UpdateDescriptionForm)f).tbText.Text;
                         f.Close();
                     }
                     else if (f is UpdateForm && description == null && Ui.Find<Button>(f, "btnDescription").Enabled && f.Tag == null)
