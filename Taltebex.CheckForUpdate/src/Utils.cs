@@ -7,7 +7,6 @@ namespace Taltebex.CheckForUpdate
 	using System.Web.Services;
 	using System.Globalization;
 	using System.Text.RegularExpressions;
-	using System.Net;
 	using System.Xml;
 
 	internal class FileTransferProcessEvents
